@@ -1,0 +1,101 @@
+// Stand-in for the ad services the game calls: Unity Ads (UnityEngine.Advertisements) and Google
+// Mobile Ads rewarded video (GoogleMobileAds.Api). Not the vendors' code: written from the game's
+// calls. There is no ad network: a requested video loads at once, and showing it logs a line and
+// reports it watched to the end, so the game's reward path runs.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Advertisements
+{
+    public enum ShowResult { Failed, Skipped, Finished }
+
+    public class ShowOptions
+    {
+        public Action<ShowResult> resultCallback;
+    }
+
+    public static class Advertisement
+    {
+        /// <summary>Placements shown, in order.</summary>
+        public static readonly List<string> Mostrados = new List<string>();
+
+        /// <summary>A video is always at hand.</summary>
+        public static bool IsReady() => true;
+
+        /// <summary>Plays the video to its end: logs it, then the callback gets Finished.</summary>
+        public static void Show(string placementId, ShowOptions showOptions)
+        {
+            Mostrados.Add(placementId);
+            Debug.Log("[anuncio] video " + placementId + " visto");
+            showOptions?.resultCallback?.Invoke(ShowResult.Finished);
+        }
+    }
+}
+
+namespace GoogleMobileAds.Api
+{
+    public class AdRequest
+    {
+        AdRequest() { }
+        public class Builder
+        {
+            public AdRequest Build() => new AdRequest();
+        }
+    }
+
+    public class Reward : EventArgs
+    {
+        public string Type;
+        public double Amount;
+    }
+
+    public class AdErrorEventArgs : EventArgs
+    {
+        public string Message;
+    }
+
+    /// <summary>
+    /// One rewarded video: LoadAd loads it at once (OnAdLoaded, IsLoaded true). Show plays it to the
+    /// end: OnAdOpening, OnUserEarnedReward, then OnAdClosed. A video is shown once; a new one is
+    /// loaded by a new RewardedAd, as with the real service.
+    /// </summary>
+    public class RewardedAd
+    {
+        /// <summary>Ad units shown, in order.</summary>
+        public static readonly List<string> Mostrados = new List<string>();
+
+        readonly string unidad;
+        bool cargado;
+
+        public event EventHandler<EventArgs> OnAdLoaded;
+        public event EventHandler<EventArgs> OnAdOpening;
+        public event EventHandler<Reward> OnUserEarnedReward;
+        public event EventHandler<AdErrorEventArgs> OnAdFailedToShow;
+        public event EventHandler<EventArgs> OnAdClosed;
+
+        public RewardedAd(string adUnitId) => unidad = adUnitId;
+
+        public void LoadAd(AdRequest request)
+        {
+            cargado = true;
+            OnAdLoaded?.Invoke(this, EventArgs.Empty);
+        }
+
+        public bool IsLoaded() => cargado;
+
+        public void Show()
+        {
+            if (!cargado)
+            {
+                OnAdFailedToShow?.Invoke(this, new AdErrorEventArgs { Message = "Ad is not ready to be shown." });
+                return;
+            }
+            cargado = false;
+            Mostrados.Add(unidad);
+            UnityEngine.Debug.Log("[anuncio] video " + unidad + " visto");
+            OnAdOpening?.Invoke(this, EventArgs.Empty);
+            OnUserEarnedReward?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
+            OnAdClosed?.Invoke(this, EventArgs.Empty);
+        }
+    }
+}
