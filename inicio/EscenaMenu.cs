@@ -39,7 +39,8 @@ public static partial class Escenas
         Objeto("btn_regalo", canvasMenu.gameObject, 900, 500);
         Objeto("btn_ranking", Objeto("Nick", canvasMenu.gameObject), 200, 1700);
         Objeto("centro_selector", null, 540, 900);
-        var selectorObj = Tocable("Selector", null, 540, 900, 1080, 300);
+        // The carousel moves along x inside its frame, so its collider spans every offset.
+        var selectorObj = Tocable("Selector", Objeto("ContenedorSelector", null, 540, 900), 0, 0, 5000, 300);
         for (int i = 0; i < 15; i++) Objeto("slot" + i, selectorObj, (i - 7) * 120, 0).AddComponent<Button>();
         var plantillaPowerup = Objeto("powerup", null, -1000, -1000);
         plantillaPowerup.AddComponent<PowerUp>();

@@ -35,7 +35,7 @@ public class SocialSharing : MonoBehaviour
         var fichero = Path.Combine(Application.persistentDataPath, "compartido-" + DateTime.Now.ToString("yyyyMMdd-HHmmss-fff") + ".png");
         File.WriteAllBytes(fichero, png);
         Compartidos.Add(fichero);
-        Debug.Log("[compartir] " + fichero + (string.IsNullOrEmpty(mensaje) ? "" : " \"" + mensaje + "\""));
+        Debug.Salida("[compartir] " + fichero + (string.IsNullOrEmpty(mensaje) ? "" : " \"" + mensaje + "\""));
         imagenGenerada = true;
     }
 }

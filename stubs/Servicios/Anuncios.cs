@@ -26,7 +26,7 @@ namespace UnityEngine.Advertisements
         public static void Show(string placementId, ShowOptions showOptions)
         {
             Mostrados.Add(placementId);
-            Debug.Log("[anuncio] video " + placementId + " visto");
+            Debug.Salida("[anuncio] video " + placementId + " visto");
             showOptions?.resultCallback?.Invoke(ShowResult.Finished);
         }
     }
@@ -92,7 +92,7 @@ namespace GoogleMobileAds.Api
             }
             cargado = false;
             Mostrados.Add(unidad);
-            UnityEngine.Debug.Log("[anuncio] video " + unidad + " visto");
+            UnityEngine.Debug.Salida("[anuncio] video " + unidad + " visto");
             OnAdOpening?.Invoke(this, EventArgs.Empty);
             OnUserEarnedReward?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
             OnAdClosed?.Invoke(this, EventArgs.Empty);

@@ -135,7 +135,7 @@ namespace UnityEngine.Purchasing
         {
             if (product == null) return;
             Intentos.Add(product.definition.id);
-            Debug.Log("[compra] " + product.definition.id + ": sin pago, rechazada");
+            Debug.Salida("[compra] " + product.definition.id + ": sin pago, rechazada");
             Entregar(oyente, () => oyente.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined));
         }
 
@@ -155,7 +155,7 @@ namespace UnityEngine.Purchasing
             var p = t.products.WithID(productId) ?? throw new ArgumentException("Unknown product: " + productId);
             p.transactionID = transactionId;
             p.receipt = "{\"Store\":\"stand-in\",\"TransactionID\":\"" + transactionId + "\",\"Payload\":\"\"}";
-            Debug.Log("[compra] " + productId + ": pagada (prueba), transacción " + transactionId);
+            Debug.Salida("[compra] " + productId + ": pagada (prueba), transacción " + transactionId);
             return t.oyente.ProcessPurchase(new PurchaseEventArgs(p));
         }
 

@@ -323,7 +323,7 @@ namespace UnityEngine
         public static void RegistrarEvento(string estado, float t, string metodo)
         {
             if (!EventosAnimacion.TryGetValue(estado, out var l)) EventosAnimacion[estado] = l = new List<(float, string)>();
-            l.Add((t, metodo));
+            if (!l.Contains((t, metodo))) l.Add((t, metodo));
         }
 
         internal static GameObject Marcador(string nombre)

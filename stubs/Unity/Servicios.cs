@@ -37,8 +37,8 @@ namespace UnityEngine
             }
         }
         public static readonly List<string> UrlsAbiertas = new List<string>();
-        public static void OpenURL(string url) { UrlsAbiertas.Add(url); Debug.Log("[OpenURL] " + url); }
-        public static void Quit() { Debug.Log("[Quit]"); Motor.Terminado = true; }
+        public static void OpenURL(string url) { UrlsAbiertas.Add(url); Debug.Salida("[OpenURL] " + url); }
+        public static void Quit() { Debug.Salida("[Quit]"); Motor.Terminado = true; }
         public static void LoadLevel(string nombre) => Motor.CargarEscena(nombre);
     }
 
