@@ -67,6 +67,7 @@ public static class Pantalla
         if (popups.Count > 0) s.AppendLine("popups: " + string.Join(", ", popups));
         foreach (var g in activos)
         {
+            if (g.transform.lossyScale.x == 0 || g.transform.lossyScale.y == 0) continue;
             var textos = new List<string>();
             foreach (var t in g.GetComponents<EasyFontTextMesh>()) textos.Add(t.Text);
             foreach (var t in g.GetComponents<UnityEngine.UI.Text>()) textos.Add(t.text);
@@ -75,7 +76,7 @@ public static class Pantalla
                 s.AppendLine("  " + g.name + ": " + t.Replace("\\n", " ").Replace("\n", " "));
         }
         var crucigrama = Crossword.Instance;
-        if (crucigrama != null && Motor.EscenaActual == "SopaLetras" && crucigrama.wordMatrix != null)
+        if (crucigrama != null && crucigrama.isActiveAndEnabled && crucigrama.wordMatrix != null)
         {
             s.AppendLine("tablero:");
             for (int j = 0; j < crucigrama.vertical; j++)

@@ -329,6 +329,13 @@ public class JuegoManager : MonoBehaviour
             //Gestionamos si somos acertados por J2
             indicePartidaJ2++;
 
+            // A hit in the second before a solved board is replaced goes to the new board, as on resume.
+            if (sopa.getPalabrasRestantesPanel() == 0)
+            {
+                CancelInvoke("DelayReiniciarTablero");
+                this.reiniciarTablero();
+            }
+
             //Obtenemos la palabra + las letras asociadas para aplicar el efecto.
             PalabraColocada pc = sopa.getPalabraNoEncontrada(true);
 

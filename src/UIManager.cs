@@ -631,7 +631,7 @@ public class UIManager : MonoBehaviour
 		int pasoVideo = 1;//0 no se ha completado el tutorial
 		// The video button appears only once the game tutorial has been completed. Otherwise it is
 		// hidden and only the other two buttons slide back in.
-		if(!Utils.TutoJuegoFinalizado(ConfigManager.CargarConfig().Aux2)){
+		if(!Utils.TutoJuegoFinalizado(ConfigManager.CargarConfig().Aux1)){
 			pasoVideo = 0;
 		}
 		if (pasoVideo == 0) {

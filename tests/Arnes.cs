@@ -74,7 +74,8 @@ public abstract class Arnes : IDisposable
     public void Dispose()
     {
         servidor?.StopAsync().GetAwaiter().GetResult();
-        Assert.DoesNotContain(salida, l => l.StartsWith("[exception]") || l.StartsWith("[error]"));
+        var fallo = salida.FirstOrDefault(l => l.StartsWith("[exception]") || l.StartsWith("[error]"));
+        Assert.True(fallo == null, fallo?.Replace("\n", " | "));
         try { Directory.Delete(datos, true); } catch (IOException) { }
     }
 }

@@ -122,7 +122,11 @@ namespace UnityEngine
             if (estado == null || !Motor.EventosAnimacion.TryGetValue(estado, out var eventos)) return;
             var orden = eventos.OrderBy(x => x.t).ToList();
             while (siguiente < orden.Count && Time.time - inicio >= orden[siguiente].t - 1e-4f)
-                gameObject.SendMessage(orden[siguiente++].metodo);
+            {
+                var e = orden[siguiente++];
+                var destino = e.receptor == null ? gameObject : GameObject.Find(e.receptor);
+                if (destino != null) destino.SendMessage(e.metodo, e.valor);
+            }
         }
     }
 

@@ -299,7 +299,7 @@ namespace UnityEngine
         static readonly List<(Object obj, float cuando)> destrucciones = new List<(Object, float)>();
         static readonly Dictionary<string, Action> escenas = new Dictionary<string, Action>();
         internal static readonly Dictionary<string, GameObject> Prefabs = new Dictionary<string, GameObject>();
-        internal static readonly Dictionary<string, List<(float t, string metodo)>> EventosAnimacion = new Dictionary<string, List<(float, string)>>();
+        internal static readonly Dictionary<string, List<(float t, string metodo, object valor, string receptor)>> EventosAnimacion = new Dictionary<string, List<(float, string, object, string)>>();
         static bool cargando;
         public static bool Terminado;
         public static string EscenaActual = "";
@@ -319,11 +319,12 @@ namespace UnityEngine
             foreach (var g in plantilla.Arbol(false)) Objetos.Remove(g);
             Prefabs[ruta] = plantilla;
         }
-        /// <summary>An animation event: after <paramref name="t"/> seconds of state <paramref name="estado"/>, SendMessage(metodo).</summary>
-        public static void RegistrarEvento(string estado, float t, string metodo)
+        /// <summary>An animation event: after <paramref name="t"/> seconds of state <paramref name="estado"/>, SendMessage(metodo, valor)
+        /// to the animated object, or to the object named <paramref name="receptor"/>.</summary>
+        public static void RegistrarEvento(string estado, float t, string metodo, object valor = null, string receptor = null)
         {
-            if (!EventosAnimacion.TryGetValue(estado, out var l)) EventosAnimacion[estado] = l = new List<(float, string)>();
-            if (!l.Contains((t, metodo))) l.Add((t, metodo));
+            if (!EventosAnimacion.TryGetValue(estado, out var l)) EventosAnimacion[estado] = l = new List<(float, string, object, string)>();
+            if (!l.Contains((t, metodo, valor, receptor))) l.Add((t, metodo, valor, receptor));
         }
 
         internal static GameObject Marcador(string nombre)

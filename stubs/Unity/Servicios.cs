@@ -289,13 +289,21 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class RequireComponent : Attribute { public RequireComponent(Type t) { } }
 
-    /// <summary>The Android bridge: no Android here; calls are recorded and printed, nothing is launched.</summary>
+    /// <summary>The Android bridge: no Android here; calls are recorded, nothing is launched. startActivity (the
+    /// share sheet) is printed, and the app goes to background and back as it does while the sheet is open.</summary>
     public class AndroidJavaObject : IDisposable
     {
         public static readonly List<string> Llamadas = new List<string>();
         protected readonly string clase;
         public AndroidJavaObject(string clase, params object[] args) => this.clase = clase;
-        public void Call(string metodo, params object[] args) => Anotar(metodo, args);
+        public void Call(string metodo, params object[] args)
+        {
+            Anotar(metodo, args);
+            if (metodo != "startActivity") return;
+            Debug.Salida("[android] " + Llamadas[Llamadas.Count - 1]);
+            Motor.Pausa(true);
+            Motor.Pausa(false);
+        }
         public T Call<T>(string metodo, params object[] args) { Anotar(metodo, args); return Nuevo<T>(metodo); }
         public T CallStatic<T>(string metodo, params object[] args) { Anotar(metodo, args); return Nuevo<T>(metodo); }
         public T GetStatic<T>(string campo) => typeof(T) == typeof(string) ? (T)(object)(clase + "." + campo) : Nuevo<T>(campo);
