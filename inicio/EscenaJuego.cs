@@ -7,13 +7,6 @@ using UnityEngine;
 
 public static partial class Escenas
 {
-    /// <summary>Match sounds: every key the match code plays (AudioManager names them by file name).</summary>
-    static readonly string[] SonidosJuego =
-    {
-        "boton", "collect1", "collect2", "collect3", "acierto_rival", "aparecer_tablero", "bandera", "tiempo",
-        "perfect", "estelax3", "laser", "rayo", "victoria", "derrota", "empate"
-    };
-
     /// <summary>Tiles of the tutorial's sample board that TutoScript writes and its clips punch.</summary>
     static readonly int[] TilesTuto = { 8, 9, 10, 11, 12, 19, 26, 33, 35, 40, 43, 51, 57, 58, 59, 60 };
 
@@ -110,11 +103,7 @@ public static partial class Escenas
         gemasVideo.AddComponent<EfectoGemasVideoFly>();
         Objeto("txtPerfecto").transform.localScale = new Vector3(0, 0, 1);
 
-        var audio = Objeto("SonidoManager").AddComponent<AudioManager>();
-        audio.soundFiles = System.Array.ConvertAll(SonidosJuego, s => "Sonidos/" + s + ".ogg");
-        var musica = Objeto("Musica", audio.gameObject).AddComponent<AudioSource>();
-        musica.loop = true;
-        audio.musicas = new[] { musica };
+        var audio = Audio("SopaLetras");
 
         var php = Objeto("PHPJuegoManager").AddComponent<PHPJuegoManager>();
         var publi = Objeto("PubliGoogle").AddComponent<PubliGoogle>();

@@ -5,9 +5,10 @@ using UnityEngine.UI;
 
 public static partial class Escenas
 {
-    /// <summary>Every sound key the code plays, as AudioManager's file list.</summary>
+    /// <summary>Every sound key the code plays in either scene, as AudioManager's file list.</summary>
     static readonly string[] Sonidos = { "boton", "cerrar_popup", "abrir_regalo", "acierto_rival", "collect1", "collect2", "collect3",
-        "derrota", "empate", "victoria", "monedas", "pagar", "recompensa", "recompensa2" };
+        "derrota", "empate", "victoria", "monedas", "pagar", "recompensa", "recompensa2", "aparecer_tablero", "bandera", "tiempo",
+        "perfect", "estelax3", "laser", "rayo" };
 
     static AudioManager Audio(string escena)
     {
@@ -15,7 +16,9 @@ public static partial class Escenas
         var audio = g.AddComponent<AudioManager>();
         audio.escena = escena;
         audio.soundFiles = System.Array.ConvertAll(Sonidos, s => "sfx/" + s + ".ogg");
-        audio.musicas = new[] { Objeto("Musica", g).AddComponent<AudioSource>() };
+        var musica = Objeto("Musica", g).AddComponent<AudioSource>();
+        musica.loop = true;
+        audio.musicas = new[] { musica };
         return audio;
     }
 
