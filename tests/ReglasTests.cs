@@ -32,7 +32,9 @@ public class ReglasTests : Arnes
         Assert.Contains("titulo: LEVEL", Pantalla());
         Orden("click Botones MostrarPopupRanking");
         Orden("wait 2");
-        Assert.Matches(@"txt_timer: .* h .* min .* s$", Array.Find(Pantalla().Split('\n'), l => l.Contains("txt_timer")).TrimEnd());
+        var cuentaAtras = Array.Find(Pantalla().Split('\n'), l => l.Contains("txt_timer"));
+        Assert.Contains("Ends in", cuentaAtras);
+        Assert.DoesNotContain("seg", cuentaAtras);
     }
 
     [Fact]
