@@ -73,7 +73,7 @@ public static class Inicio
                 Motor.Esperar(0.5f);
                 break;
             case "show": Console.Write(Pantalla.Mostrar()); break;
-            case "quit": Motor.Terminado = true; break;
+            case "quit": Motor.Salir(); break;
             default: Console.WriteLine("orden desconocida: " + p[0]); break;
         }
     }

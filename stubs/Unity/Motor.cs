@@ -563,6 +563,14 @@ namespace UnityEngine
             foreach (var m in scripts.ToList()) if (m.despierto) { Llamar(m, "OnApplicationPause", pausa); Llamar(m, "OnApplicationFocus", !pausa); }
         }
 
+        /// <summary>The app closes: OnApplicationQuit, then the start's loop ends.</summary>
+        public static void Salir()
+        {
+            if (Terminado) return;
+            Terminado = true;
+            foreach (var m in scripts.ToList()) if (m.despierto) Llamar(m, "OnApplicationQuit");
+        }
+
         public static IEnumerable<GameObject> Activos() => Objetos.Where(g => g.activeInHierarchy).ToList();
     }
 

@@ -38,7 +38,7 @@ namespace UnityEngine
         }
         public static readonly List<string> UrlsAbiertas = new List<string>();
         public static void OpenURL(string url) { UrlsAbiertas.Add(url); Debug.Salida("[OpenURL] " + url); }
-        public static void Quit() { Debug.Salida("[Quit]"); Motor.Terminado = true; }
+        public static void Quit() { Debug.Salida("[Quit]"); Motor.Salir(); }
         public static void LoadLevel(string nombre) => Motor.CargarEscena(nombre);
     }
 
@@ -63,7 +63,7 @@ namespace UnityEngine
     {
         /// <summary>Where log lines go; the start prints them, tests may collect them.</summary>
         public static Action<string> Salida = s => Console.WriteLine(s);
-        public static bool Detallado = Environment.GetEnvironmentVariable("SOPA_LOG") == "1";
+        public static bool Detallado = Environment.GetEnvironmentVariable("SOPA_LOG") != "0";
         public static void Log(object o) { if (Detallado) Salida("[log] " + o); }
         public static void LogWarning(object o) => Log(o);
         public static void LogError(object o) => Salida("[error] " + o);
