@@ -13,7 +13,7 @@ public class PartidaTests : Arnes
 
     /// <summary>Menu → Play → the opening → the match running, with the player's character.</summary>
     /// <param name="tiemposRival">Replaces the served rival's hit times (the server's answer is kept otherwise).</param>
-    void EntrarEnPartida(string personaje = "0", string tiemposRival = null)
+    void EntrarEnPartida(string personaje = "0", string tiemposRival = null, string personajeRival = null)
     {
         SinTutoriales();
         var u = JsonMapper.ToObject<Usuario>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "usuario_ejemplo.json")));
@@ -28,6 +28,7 @@ public class PartidaTests : Arnes
         {
             var rival = JsonMapper.ToObject<Partida>(PlayerPrefs.GetString("PartidaDescargada"));
             rival.Tiempos = tiemposRival;
+            rival.Personaje = personajeRival ?? rival.Personaje;
             PlayerPrefs.SetString("PartidaDescargada", JsonMapper.ToJson(rival));
         }
         Orden("wait 11");
@@ -156,6 +157,16 @@ public class PartidaTests : Arnes
                 Assert.Equal("" + esperado, JsonMapper.ToObject<Partida>(PlayerPrefs.GetString("UltimaPartida")).TotalGemas);
                 break;
         }
+    }
+
+    [Fact]
+    public void PowerUps_TheRivalsCharacterActsForTheRival()
+    {
+        EntrarEnPartida("0", "85.0;84.0;83.0", personajeRival: "5");
+        Orden("wait 8");
+        int palabras = Sopa.palabrasColocadas.Where(p => p.encontrada).Sum(p => p.palabra.Length);
+        Assert.Equal(palabras + 9, Juego.jug2.gemas);
+        Assert.Equal(0, Juego.jug1.gemas);
     }
 
     [Fact]
