@@ -100,8 +100,7 @@ namespace UnityEngine
         public void Play(string nombre, int capa, float t = 0)
         {
             estado = nombre;
-            if (gameObject.TryGetComponent(out MotorAnimacion m)) m.Empezar(nombre);
-            else gameObject.AddComponent<MotorAnimacion>().Empezar(nombre);
+            gameObject.GetComponent<MotorAnimacion>().Empezar(nombre);
         }
         public void SetTrigger(string n) => Play(n);
         public void SetBool(string n, bool v) { }
@@ -127,15 +126,6 @@ namespace UnityEngine
                 var destino = e.receptor == null ? gameObject : GameObject.Find(e.receptor);
                 if (destino != null) destino.SendMessage(e.metodo, e.valor);
             }
-        }
-    }
-
-    public static class ExtensionesObjeto
-    {
-        public static bool TryGetComponent<T>(this GameObject g, out T c) where T : Component
-        {
-            c = g.GetComponents<T>().FirstOrDefault();
-            return c != null;
         }
     }
 

@@ -24,7 +24,6 @@ namespace UnityEngine
         public override string ToString() => name;
 
         public static void Destroy(Object o, float t = 0f) => Motor.Destruir(o, t);
-        public static void DestroyImmediate(Object o) => Motor.DestruirYa(o);
         public static void DontDestroyOnLoad(Object o) { }
 
         public static T Instantiate<T>(T original) where T : Object => (T)Motor.Clonar(original, null);
@@ -35,9 +34,6 @@ namespace UnityEngine
             return copia;
         }
         public static T Instantiate<T>(T original, Transform padre) where T : Object => (T)Motor.Clonar(original, padre);
-
-        public static T FindObjectOfType<T>() where T : Object =>
-            Motor.Objetos.Where(g => g.activeInHierarchy).SelectMany(g => g.componentes).OfType<T>().FirstOrDefault();
     }
 
     public class GameObject : Object
@@ -109,10 +105,6 @@ namespace UnityEngine
 
         public bool CompareTag(string t) => tag == t;
         public void SendMessage(string metodo, object valor = null, SendMessageOptions o = SendMessageOptions.RequireReceiver) => Motor.Mensaje(this, metodo, valor);
-        public void BroadcastMessage(string metodo, object valor = null, SendMessageOptions o = SendMessageOptions.RequireReceiver)
-        {
-            foreach (var g in Arbol(true).ToList()) Motor.Mensaje(g, metodo, valor);
-        }
 
         /// <summary>The active object of that name; null for an existing inactive one; a blank placeholder for a name nothing has.</summary>
         public static GameObject Find(string nombre)
@@ -174,13 +166,12 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         internal bool despierto, iniciado;
-        internal readonly List<Motor.Tarea> tareas = new List<Motor.Tarea>();
+        internal List<Motor.Tarea> tareas = new List<Motor.Tarea>();
 
         public void Invoke(string metodo, float tiempo) => tareas.Add(new Motor.Tarea { metodo = metodo, cuando = Time.time + tiempo, cada = -1 });
         public void InvokeRepeating(string metodo, float tiempo, float cada) => tareas.Add(new Motor.Tarea { metodo = metodo, cuando = Time.time + tiempo, cada = cada });
         public void CancelInvoke(string metodo) => tareas.RemoveAll(t => t.metodo == metodo && t.rutina == null);
         public void CancelInvoke() => tareas.RemoveAll(t => t.rutina == null);
-        public bool IsInvoking(string metodo) => tareas.Any(t => t.metodo == metodo);
 
         public Coroutine StartCoroutine(IEnumerator rutina)
         {
@@ -190,8 +181,6 @@ namespace UnityEngine
             return new Coroutine { tarea = t };
         }
         public Coroutine StartCoroutine(string metodo) => StartCoroutine((IEnumerator)Motor.Llamar(this, metodo));
-        public void StopCoroutine(Coroutine c) { if (c != null) tareas.Remove(c.tarea); }
-        public void StopCoroutine(IEnumerator r) => tareas.RemoveAll(t => t.rutina == r);
         public void StopAllCoroutines() => tareas.RemoveAll(t => t.rutina != null);
         public static void print(object o) => Debug.Log(o);
     }
@@ -206,14 +195,10 @@ namespace UnityEngine
         public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
 
         public Transform parent { get => padre; set => SetParent(value); }
-        public Transform root => padre == null ? this : padre.root;
         public int childCount => hijos.Count;
         public Transform GetChild(int i) => hijos[i];
         public IEnumerator GetEnumerator() => hijos.ToList().GetEnumerator();
-        public int GetSiblingIndex() => padre == null ? 0 : padre.hijos.IndexOf(this);
-        public void SetAsLastSibling() { if (padre != null) { padre.hijos.Remove(this); padre.hijos.Add(this); } }
 
-        Vector3 EscalaPadre => padre == null ? Vector3.one : Vector3.Scale(padre.lossyScale, Vector3.one);
         public Vector3 lossyScale => padre == null ? localScale : Vector3.Scale(padre.lossyScale, localScale);
         public Vector3 position
         {
@@ -257,26 +242,14 @@ namespace UnityEngine
             }
             return t;
         }
-        public bool IsChildOf(Transform t) => this == t || (padre != null && padre.IsChildOf(t));
         public void Translate(Vector3 d) => localPosition += d;
         public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
-        public void Rotate(Vector3 e) => localRotation = Quaternion.Euler(localRotation.eulerAngles + e);
-        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
     }
 
     public class Coroutine : YieldInstruction { internal Motor.Tarea tarea; }
     public class YieldInstruction { }
     public class WaitForSeconds : YieldInstruction { internal float segundos; public WaitForSeconds(float s) => segundos = s; }
     public class WaitForEndOfFrame : YieldInstruction { }
-    public class WaitForFixedUpdate : YieldInstruction { }
-    public class WaitForSecondsRealtime : WaitForSeconds { public WaitForSecondsRealtime(float s) : base(s) { } }
-    public class CustomYieldInstruction : IEnumerator
-    {
-        public virtual bool keepWaiting => false;
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public void Reset() { }
-    }
 
     /// <summary>
     /// The player loop on a simulated clock: Awake/OnEnable/Start/Update/OnGUI, Invoke, coroutines,
@@ -417,8 +390,6 @@ namespace UnityEngine
             foreach (var m in scripts.ToList())
                 if (m.iniciado && m.enabled && Vive(m)) Llamar(m, "Update");
             foreach (var m in scripts.ToList())
-                if (m.iniciado && m.enabled && Vive(m)) Llamar(m, "LateUpdate");
-            foreach (var m in scripts.ToList())
                 if (m.iniciado && m.enabled && Vive(m)) Llamar(m, "OnGUI");
             foreach (var m in scripts.ToList()) Tareas(m, false);
             foreach (var m in scripts.ToList()) Tareas(m, true);
@@ -537,10 +508,9 @@ namespace UnityEngine
             foreach (var c in g.componentes.Where(c => !(c is Transform)))
             {
                 var nc = (Component)Clon.Invoke(c, null);
-                if (nc is MonoBehaviour m) { m.despierto = m.iniciado = false; typeof(MonoBehaviour).GetField("tareas", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(m, new List<Tarea>()); }
+                if (nc is MonoBehaviour m) { m.despierto = m.iniciado = false; m.tareas = new List<Tarea>(); }
                 nc.Enganchar(n);
                 n.componentes.Add(nc);
-                (nc as IClonable)?.AlClonar();
                 mapa[c] = nc;
                 if (nc is MonoBehaviour) scripts.Add((MonoBehaviour)nc);
             }
@@ -573,8 +543,6 @@ namespace UnityEngine
 
         public static IEnumerable<GameObject> Activos() => Objetos.Where(g => g.activeInHierarchy).ToList();
     }
-
-    internal interface IClonable { void AlClonar(); }
 
     /// <summary>Marks a plugin component type that GetComponent adds blank when missing, as the engine's own.</summary>
     [AttributeUsage(AttributeTargets.Class)]

@@ -53,10 +53,7 @@ namespace UnityEngine
     {
         public static float time { get; private set; }
         public static float deltaTime => Motor.Paso;
-        public static float timeScale = 1;
-        public static float realtimeSinceStartup => time;
-        public static int frameCount { get; private set; }
-        internal static void Avanzar(float d) { time += d; frameCount++; }
+        internal static void Avanzar(float d) => time += d;
     }
 
     public static class Debug
@@ -81,11 +78,6 @@ namespace UnityEngine
         public static void Recargar() => datos = null;
         public static string GetString(string k, string def = "") => Datos.TryGetValue(k, out var v) ? v : def;
         public static void SetString(string k, string v) { Datos[k] = v; Save(); }
-        public static int GetInt(string k, int def = 0) => Datos.TryGetValue(k, out var v) && int.TryParse(v, out var i) ? i : def;
-        public static void SetInt(string k, int v) => SetString(k, v.ToString());
-        public static bool HasKey(string k) => Datos.ContainsKey(k);
-        public static void DeleteKey(string k) { Datos.Remove(k); Save(); }
-        public static void DeleteAll() { Datos.Clear(); Save(); }
         public static void Save() => File.WriteAllText(Fichero, JsonSerializer.Serialize(Datos));
     }
 
@@ -268,7 +260,6 @@ namespace UnityEngine
         public void Dispose() { }
 
         public static string EscapeURL(string s) => WebUtility.UrlEncode(s ?? "");
-        public static string UnEscapeURL(string s) => WebUtility.UrlDecode(s ?? "");
     }
 
     public class WWWForm
