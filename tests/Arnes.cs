@@ -47,8 +47,14 @@ public abstract class Arnes : IDisposable
         estadoServidor = Path.Combine(datos, "servidor.json");
         Directory.CreateDirectory(datos);
         File.WriteAllText(estadoServidor, new System.Text.RegularExpressions.Regex("\"Gemas\": \"3000\"").Replace(semilla, "\"Gemas\": \"" + gemas + "\"", 1));
+        Perfil(u => u.Gemas = "" + gemas);
+    }
+
+    /// <summary>The sample profile, changed, saved as the player's.</summary>
+    protected void Perfil(Action<Usuario> cambio)
+    {
         var u = JsonMapper.ToObject<Usuario>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "usuario_ejemplo.json")));
-        u.Gemas = "" + gemas;
+        cambio(u);
         PlayerPrefs.SetString("Usuario", JsonMapper.ToJson(u));
     }
 

@@ -27,9 +27,7 @@ public class MenuTests : Arnes
     public void MenuStart_PendingDailyRewardIsCountedUpWhenClosed()
     {
         SinTutoriales();
-        var u = JsonMapper.ToObject<Usuario>(System.IO.File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "usuario_ejemplo.json")));
-        u.Recompensa = "100";
-        PlayerPrefs.SetString("Usuario", JsonMapper.ToJson(u));
+        Perfil(u => u.Recompensa = "100");
         Empezar();
         Assert.Contains("popup_recompensa", Pantalla());
         Assert.Contains("txtGemasHud: 2900", Pantalla());

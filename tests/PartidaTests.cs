@@ -16,11 +16,7 @@ public class PartidaTests : Arnes
     void EntrarEnPartida(string personaje = "0", string tiemposRival = null, string personajeRival = null)
     {
         SinTutoriales();
-        var u = JsonMapper.ToObject<Usuario>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "usuario_ejemplo.json")));
-        u.Personaje = personaje;
-        u.Personajes = "11111111111";
-        u.Legendarios = "1111";
-        PlayerPrefs.SetString("Usuario", JsonMapper.ToJson(u));
+        Perfil(u => { u.Personaje = personaje; u.Personajes = "11111111111"; u.Legendarios = "1111"; });
         var c = Config; c.selectorPosition = "" + (7 - int.Parse(personaje)) * 120; ConfigManager.GuardarConfig(c);
         Empezar();
         Orden("click Botones EmpezarPartida");

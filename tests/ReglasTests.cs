@@ -41,10 +41,7 @@ public class ReglasTests : Arnes
     public void Rewards_LeagueThenDailyAreCountedUpOnce()
     {
         SinTutoriales();
-        var u = JsonMapper.ToObject<Usuario>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "usuario_ejemplo.json")));
-        u.Recompensa = "100";
-        u.RecompensaLiga = "500";
-        PlayerPrefs.SetString("Usuario", JsonMapper.ToJson(u));
+        Perfil(u => { u.Recompensa = "100"; u.RecompensaLiga = "500"; });
         Empezar();
         Assert.Contains("txt_cantidad: +500", Pantalla());
         Orden("tap btn_recompensa");
