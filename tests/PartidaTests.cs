@@ -78,7 +78,7 @@ public class PartidaTests : Arnes
         var p = Pendiente();
         Arrastrar(p, alReves: true);
         Assert.True(p.encontrada);
-        Orden("drag tile_0_0 tile_7_7");
+        Orden("drag tile_0_0 tile_1_0"); // two letters: no word is that short
         Orden("drag tile_3_0 tile_5_6");
         Assert.Equal(p.palabra.Length, Juego.jug1.gemas);
         Arrastrar(p);
