@@ -1138,6 +1138,7 @@ public class MenuPrincipalManager : MonoBehaviour
 		if (!ok) {
 			UIMenu.CerrarPopupEnergia();
 			UIMenu.ActivarFondo();
+			return;
 		}
 		
 		if (config.Energia < Utils.TOTAL_ENERGIA) {

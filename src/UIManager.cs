@@ -517,12 +517,12 @@ public class UIManager : MonoBehaviour
 	public void escribirResumen(){
 		
 		GameObject.Find("NombreJ1Resumen").GetComponent<EasyFontTextMesh>().Text = juego.jug1.usuario.Nick;
-		GameObject.Find ("ResumenPalabras1").GetComponent<EasyFontTextMesh> ().Text = juego.partidaJ1.Tiempos.Split (';').Length+"";
+		GameObject.Find ("ResumenPalabras1").GetComponent<EasyFontTextMesh> ().Text = (juego.partidaJ1.Tiempos == "" ? 0 : juego.partidaJ1.Tiempos.Split (';').Length)+"";
 		// ganador 1 means player 1 wins and 2 means player 2 wins. Any other value is a draw,
 		// shown as "-".
 		GameObject.Find ("ResumenMedallas1").GetComponent<EasyFontTextMesh> ().Text = (juego.ganador == 1) ? "+1" : (juego.ganador == 2) ? "-1" : "-";
 		GameObject.Find("NombreJ2Resumen").GetComponent<EasyFontTextMesh>().Text = juego.jug2.usuario.Nick;
-		GameObject.Find ("ResumenPalabras2").GetComponent<EasyFontTextMesh> ().Text = juego.partidaJ2.Tiempos.Split (';').Length+"";
+		GameObject.Find ("ResumenPalabras2").GetComponent<EasyFontTextMesh> ().Text = (juego.partidaJ2.Tiempos == "" ? 0 : juego.partidaJ2.Tiempos.Split (';').Length)+"";
 		GameObject.Find ("ResumenMedallas2").GetComponent<EasyFontTextMesh> ().Text = (juego.ganador == 2) ? "+1" : (juego.ganador == 1) ? "-1" : "-";
 	}
 
@@ -631,7 +631,7 @@ public class UIManager : MonoBehaviour
 		int pasoVideo = 1;//0 no se ha completado el tutorial
 		// The video button appears only once the game tutorial has been completed. Otherwise it is
 		// hidden and only the other two buttons slide back in.
-		if(!Utils.TutoJuegoFinalizado(ConfigManager.CargarConfig().Aux1)){
+		if(!Utils.TutoJuegoFinalizado(ConfigManager.CargarConfig().Aux2)){
 			pasoVideo = 0;
 		}
 		if (pasoVideo == 0) {

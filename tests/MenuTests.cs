@@ -117,7 +117,7 @@ public class MenuTests : Arnes
         Orden("click Botones ComprarEnergia");
         Assert.Contains("No tienes suficientes gemas para comprar energía", Pantalla());
         Orden("click Botones MostrarPubliPorEnergia");
-        Assert.True(Config.Energia > 3);
+        Assert.Equal(4, Config.Energia);
 
         Environment.SetEnvironmentVariable("SOPA_DATOS", datos + "-lleno");
         PlayerPrefs.Recargar();

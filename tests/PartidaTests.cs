@@ -163,6 +163,8 @@ public class PartidaTests : Arnes
         int palabras = Sopa.palabrasColocadas.Where(p => p.encontrada).Sum(p => p.palabra.Length);
         Assert.Equal(palabras + 9, Juego.jug2.gemas);
         Assert.Equal(0, Juego.jug1.gemas);
+        Orden("wait 85");
+        Assert.Contains("ResumenPalabras1: 0", Pantalla());
     }
 
     [Fact]
@@ -179,6 +181,9 @@ public class PartidaTests : Arnes
         Assert.Equal("6", Config.Aux1);
         Orden("wait 5");
         Assert.False(Sopa.pausaGUI);
+        Orden("wait 95");
+        Assert.Contains("txtVolverMenu", Pantalla());
+        Assert.Null(GameObject.Find("btnVerVideo")); // hidden while the menu tutorial runs
     }
 
     [Fact]
