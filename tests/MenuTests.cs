@@ -231,13 +231,22 @@ public class MenuTests : Arnes
     }
 
     [Fact]
-    public void LeagueRanking_TableWithThePlayersRowAndCountdown()
+    public void LeagueRanking_RewardOfTheEndedLeagueOnceThenTheTableWithThePlayersRowAndCountdown()
     {
         SinTutoriales();
         Empezar();
         Orden("click Botones MostrarPopupRanking");
+        Orden("wait 1");
+        Assert.Contains("txt_cantidad: +800", Pantalla()); // third of six in the ended league
+        Orden("tap btn_recompensa");
+        Orden("wait 3");
+        Assert.Equal("3800", UsuarioGuardado.Gemas);
+        Assert.Contains("popup_ranking", Pantalla());
+        Orden("click Botones CerrarPopupRanking");
+        Orden("click Botones MostrarPopupRanking");
         Orden("wait 2");
         var p = Pantalla();
+        Assert.DoesNotContain("popup_recompensa", p);
         Assert.Contains("popup_ranking", p);
         Assert.Contains("Viajero", p.Split('\n').First(l => l.Contains("txt_nicks")));
         Assert.Contains("txt_timer: Termina en", p);

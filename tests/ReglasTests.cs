@@ -31,6 +31,7 @@ public class ReglasTests : Arnes
         Orden("click Tooltips MostrartooltipNivel");
         Assert.Contains("titulo: LEVEL", Pantalla());
         Orden("click Botones MostrarPopupRanking");
+        Orden("tap btn_recompensa"); // the ended league's reward comes first
         Orden("wait 2");
         var cuentaAtras = Array.Find(Pantalla().Split('\n'), l => l.Contains("txt_timer"));
         Assert.Contains("Ends in", cuentaAtras);

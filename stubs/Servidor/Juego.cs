@@ -82,17 +82,18 @@ namespace ServidorJuego
 
         readonly object candado = new object();
         readonly Datos datos;
-        readonly DateTime inicioLigas = DateTime.Today.AddDays(-1); // the first league started yesterday
+        readonly DateTime inicioLigas = DateTime.Today.AddDays(-1); // the running league started yesterday
         readonly HashSet<string> hashesVistos = new HashSet<string>();
         readonly Random azar = new Random();
 
         public Juego(string rutaDatos)
         {
             datos = JsonSerializer.Deserialize<Datos>(File.ReadAllText(rutaDatos));
-            foreach (Liga liga in datos.Ligas)
+            // The seeded leagues one after another, the last one running, the ones before it ended.
+            for (int i = 0; i < datos.Ligas.Count; i++)
             {
-                liga.FechaInicio = inicioLigas;
-                liga.FechaFin = inicioLigas.AddDays(DIAS_LIGA);
+                datos.Ligas[i].FechaInicio = inicioLigas.AddDays(DIAS_LIGA * (i + 1 - datos.Ligas.Count));
+                datos.Ligas[i].FechaFin = datos.Ligas[i].FechaInicio.AddDays(DIAS_LIGA);
             }
         }
 

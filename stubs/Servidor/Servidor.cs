@@ -1,6 +1,6 @@
 // Stand-in for the game's server, not the real one: a small program on 127.0.0.1 that answers the
 // client's PHP script names (getpartida.php, reportpartida.php, ...) from a small state seeded from
-// datos.json (the sample player, a few other players, recorded rival matches and one league).
+// datos.json (the sample player, a few other players, recorded rival matches, an ended league and the running one).
 using System.Net;
 using Microsoft.Extensions.Logging;
 using ServidorJuego;
