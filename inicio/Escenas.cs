@@ -51,6 +51,7 @@ public static partial class Escenas
     public static void RegistrarEventos()
     {
         Motor.RegistrarEvento("animacion_inicio", 3f, "Iniciar");
+        Motor.RegistrarEvento("abrir_regalo", 1f, "MostrarEstrellas");
         RegistrarEventosJuego();
     }
 }
@@ -78,11 +79,23 @@ public static class Pantalla
         var crucigrama = Crossword.Instance;
         if (crucigrama != null && crucigrama.isActiveAndEnabled && crucigrama.wordMatrix != null)
         {
+            // As the tiles appear: one scaled to nothing as ".", the one under the radar's signal in lowercase.
+            var tiles = activos.Where(g => g.name.StartsWith("tile_")).ToDictionary(g => g.name);
+            var senyales = activos.Where(g => g.name == "SenyalRadar(Clone)").Select(g => g.transform.position).ToList();
             s.AppendLine("tablero:");
             for (int j = 0; j < crucigrama.vertical; j++)
             {
                 s.Append("  ");
-                for (int i = 0; i < crucigrama.horizontal; i++) s.Append((crucigrama.wordMatrix[i, j] ?? "?").PadRight(2));
+                for (int i = 0; i < crucigrama.horizontal; i++)
+                {
+                    string letra = crucigrama.wordMatrix[i, j] ?? "?";
+                    if (tiles.TryGetValue("tile_" + i + "_" + j, out var tile))
+                    {
+                        if (tile.transform.lossyScale.x == 0) letra = ".";
+                        else if (senyales.Contains(tile.transform.position)) letra = letra.ToLower();
+                    }
+                    s.Append(letra.PadRight(2));
+                }
                 s.AppendLine();
             }
         }
