@@ -24,21 +24,6 @@ public class MenuTests : Arnes
     }
 
     [Fact]
-    public void MenuStart_PendingDailyRewardIsCountedUpWhenClosed()
-    {
-        SinTutoriales();
-        Perfil(u => u.Recompensa = "100");
-        Empezar();
-        Assert.Contains("popup_recompensa", Pantalla());
-        Assert.Contains("txtGemasHud: 2900", Pantalla());
-        Orden("tap btn_recompensa");
-        Orden("wait 3");
-        Assert.DoesNotContain("popup_recompensa", Pantalla());
-        Assert.Equal("3000", UsuarioGuardado.Gemas);
-        Assert.Equal("0", UsuarioGuardado.Recompensa);
-    }
-
-    [Fact]
     public void MenuTutorial_ShortNickKeepsTheOldOne_ThenGiftAndLeagueSteps()
     {
         Empezar();
@@ -278,19 +263,31 @@ public class MenuTests : Arnes
         Assert.Equal(1, Config.Idioma);
         Orden("tap opt_es");
         Assert.Contains("txt_jugar: JUGAR", Pantalla());
+        Orden("tap opt_en");
+        Orden("click Botones CerrarPopupOptions");
+        Orden("click Tooltips MostrartooltipNivel");
+        Assert.Contains("titulo: LEVEL", Pantalla());
+        Orden("click Botones MostrarPopupRanking");
+        Orden("tap btn_recompensa"); // the ended league's reward comes first
+        Orden("wait 2");
+        var cuentaAtras = Array.Find(Pantalla().Split('\n'), l => l.Contains("txt_timer"));
+        Assert.Contains("Ends in", cuentaAtras);
+        Assert.DoesNotContain("seg", cuentaAtras);
     }
 
     [Fact]
     public void Flags_PickingAnUnlockedFlagSavesIt()
     {
         SinTutoriales();
+        Perfil(u => u.Banderas = "0101" + u.Banderas.Substring(4));
         Empezar();
         Orden("click Botones MostrarPopupBanderas");
         Assert.Contains("HistoriaBanderas: 1/9", Pantalla());
         Orden("tap bandera0");
         Assert.Equal("1", UsuarioGuardado.Bandera);
-        Orden("tap bandera1");
-        Assert.Equal("1", UsuarioGuardado.Bandera);
+        Orden("tap bandera3");
+        Assert.Equal("3", UsuarioGuardado.Bandera);
+        Assert.Equal("3", GameObject.Find("banderaSeleccionada").GetComponent<SpriteRenderer>().sprite.name);
         Assert.DoesNotContain("popup_banderas", Pantalla());
     }
 

@@ -21,24 +21,6 @@ public class ReglasTests : Arnes
     }
 
     [Fact]
-    public void Language_EnglishRetextsTooltipsAndTheLeagueCountdown()
-    {
-        SinTutoriales();
-        Empezar();
-        Orden("click Botones MostrarPopupOptions");
-        Orden("tap opt_en");
-        Orden("click Botones CerrarPopupOptions");
-        Orden("click Tooltips MostrartooltipNivel");
-        Assert.Contains("titulo: LEVEL", Pantalla());
-        Orden("click Botones MostrarPopupRanking");
-        Orden("tap btn_recompensa"); // the ended league's reward comes first
-        Orden("wait 2");
-        var cuentaAtras = Array.Find(Pantalla().Split('\n'), l => l.Contains("txt_timer"));
-        Assert.Contains("Ends in", cuentaAtras);
-        Assert.DoesNotContain("seg", cuentaAtras);
-    }
-
-    [Fact]
     public void Rewards_LeagueThenDailyAreCountedUpOnce()
     {
         SinTutoriales();

@@ -1,6 +1,6 @@
 // Stand-in for the AndroidNativeAudio asset-store plugin (sound effects through Android's native
-// SoundPool). Not the vendor's code: written from the game's calls. No sound is made; the pool,
-// the loaded files and every play are recorded (and logged) so the game's sound calls can be seen.
+// SoundPool). Not the vendor's code: written from the game's calls. No sound is made; the loaded
+// files and every play are recorded (and logged) so the game's sound calls can be seen.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -11,21 +11,11 @@ public static class AndroidNativeAudio
     public static readonly Dictionary<int, string> Cargados = new Dictionary<int, string>();
     /// <summary>Every play, in order: the file played.</summary>
     public static readonly List<string> Reproducidos = new List<string>();
-    public static int MaxFlujos { get; private set; }
-    public static bool PoolCreado { get; private set; }
     static int siguienteFichero = 1, siguienteSonido = 1;
 
-    public static void makePool(int maxStreams)
-    {
-        MaxFlujos = maxStreams;
-        PoolCreado = true;
-    }
+    public static void makePool(int maxStreams) { }
 
-    public static void releasePool()
-    {
-        PoolCreado = false;
-        Cargados.Clear();
-    }
+    public static void releasePool() => Cargados.Clear();
 
     /// <summary>Loads a sound file and returns its id; the callback, if any, gets the id once loaded.</summary>
     public static int load(string audioFile, bool usePersistentDataPath = false, Action<int> callback = null)

@@ -2,7 +2,6 @@
 // the game's calls. There is no share sheet: the image is written to a PNG file in
 // Application.persistentDataPath, a line is logged, and imagenGenerada is set.
 using System;
-using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 
@@ -11,8 +10,6 @@ public class SocialSharing : MonoBehaviour
 {
     /// <summary>True once the shared image has been written.</summary>
     public bool imagenGenerada;
-    /// <summary>Every file written, in order (all instances).</summary>
-    public static readonly List<string> Compartidos = new List<string>();
 
     public void ShareTexture2D(string mensaje, Texture2D textura)
     {
@@ -34,7 +31,6 @@ public class SocialSharing : MonoBehaviour
     {
         var fichero = Path.Combine(Application.persistentDataPath, "compartido-" + DateTime.Now.ToString("yyyyMMdd-HHmmss-fff") + ".png");
         File.WriteAllBytes(fichero, png);
-        Compartidos.Add(fichero);
         Debug.Salida("[compartir] " + fichero + (string.IsNullOrEmpty(mensaje) ? "" : " \"" + mensaje + "\""));
         imagenGenerada = true;
     }

@@ -1,5 +1,5 @@
 // Stand-in for Unity Analytics (UnityEngine.Analytics). Not Unity's code: written from the game's
-// calls. Nothing is sent anywhere: each custom event is recorded in Analytics.Eventos and logged.
+// calls. Nothing is sent anywhere: each custom event is logged.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -9,16 +9,12 @@ namespace UnityEngine.Analytics
 
     public static class Analytics
     {
-        /// <summary>Every event sent, in order: its name and a copy of its parameters.</summary>
-        public static readonly List<(string nombre, Dictionary<string, object> datos)> Eventos = new List<(string, Dictionary<string, object>)>();
-
         public static AnalyticsResult CustomEvent(string customEventName) => CustomEvent(customEventName, null);
 
         public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData)
         {
             if (string.IsNullOrEmpty(customEventName)) return AnalyticsResult.InvalidData;
             var copia = eventData == null ? new Dictionary<string, object>() : new Dictionary<string, object>(eventData);
-            Eventos.Add((customEventName, copia));
             Debug.Log("[analytics] " + customEventName + (copia.Count == 0 ? "" : " {" + string.Join(", ", copia.Select(p => p.Key + ": " + p.Value)) + "}"));
             return AnalyticsResult.Ok;
         }

@@ -3,7 +3,6 @@
 // calls. There is no ad network: a requested video loads at once, and showing it logs a line and
 // reports it watched to the end, so the game's reward path runs.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine.Advertisements
 {
@@ -16,16 +15,12 @@ namespace UnityEngine.Advertisements
 
     public static class Advertisement
     {
-        /// <summary>Placements shown, in order.</summary>
-        public static readonly List<string> Mostrados = new List<string>();
-
         /// <summary>A video is always at hand.</summary>
         public static bool IsReady() => true;
 
         /// <summary>Plays the video to its end: logs it, then the callback gets Finished.</summary>
         public static void Show(string placementId, ShowOptions showOptions)
         {
-            Mostrados.Add(placementId);
             Debug.Salida("[anuncio] video " + placementId + " visto");
             showOptions?.resultCallback?.Invoke(ShowResult.Finished);
         }
@@ -56,19 +51,15 @@ namespace GoogleMobileAds.Api
 
     /// <summary>
     /// One rewarded video: LoadAd loads it at once (OnAdLoaded, IsLoaded true). Show plays it to the
-    /// end: OnAdOpening, OnUserEarnedReward, then OnAdClosed. A video is shown once; a new one is
+    /// end: OnUserEarnedReward, then OnAdClosed. A video is shown once; a new one is
     /// loaded by a new RewardedAd, as with the real service.
     /// </summary>
     public class RewardedAd
     {
-        /// <summary>Ad units shown, in order.</summary>
-        public static readonly List<string> Mostrados = new List<string>();
-
         readonly string unidad;
         bool cargado;
 
         public event EventHandler<EventArgs> OnAdLoaded;
-        public event EventHandler<EventArgs> OnAdOpening;
         public event EventHandler<Reward> OnUserEarnedReward;
         public event EventHandler<AdErrorEventArgs> OnAdFailedToShow;
         public event EventHandler<EventArgs> OnAdClosed;
@@ -91,9 +82,7 @@ namespace GoogleMobileAds.Api
                 return;
             }
             cargado = false;
-            Mostrados.Add(unidad);
             UnityEngine.Debug.Salida("[anuncio] video " + unidad + " visto");
-            OnAdOpening?.Invoke(this, EventArgs.Empty);
             OnUserEarnedReward?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
             OnAdClosed?.Invoke(this, EventArgs.Empty);
         }

@@ -60,8 +60,6 @@ namespace UnityEngine.Purchasing
         public ProductMetadata metadata { get; } = new ProductMetadata();
         public bool availableToPurchase { get; internal set; } = true;
         public string transactionID { get; internal set; }
-        public string receipt { get; internal set; }
-        public bool hasReceipt => !string.IsNullOrEmpty(receipt);
         internal Product(ProductDefinition d) { definition = d; metadata.localizedTitle = d.id; }
     }
 
@@ -154,7 +152,6 @@ namespace UnityEngine.Purchasing
             var t = Actual ?? throw new InvalidOperationException("The store has not been initialised (UnityPurchasing.Initialize).");
             var p = t.products.WithID(productId) ?? throw new ArgumentException("Unknown product: " + productId);
             p.transactionID = transactionId;
-            p.receipt = "{\"Store\":\"stand-in\",\"TransactionID\":\"" + transactionId + "\",\"Payload\":\"\"}";
             Debug.Salida("[compra] " + productId + ": pagada (prueba), transacción " + transactionId);
             return t.oyente.ProcessPurchase(new PurchaseEventArgs(p));
         }

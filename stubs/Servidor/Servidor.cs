@@ -18,20 +18,10 @@ public static class Servidor
         return Construir(new string[0], url ?? URL_POR_DEFECTO, rutaDatos);
     }
 
-    /// <summary>
-    /// dotnet run --project stubs/Servidor [-- --urls http://127.0.0.1:PORT] [--datos RUTA]
-    /// The state file can also be given with the SERVIDOR_DATOS environment variable.
-    /// </summary>
+    /// <summary>dotnet run --project stubs/Servidor [-- --urls http://127.0.0.1:PORT]</summary>
     public static void Main(string[] args)
     {
-        string rutaDatos = Environment.GetEnvironmentVariable("SERVIDOR_DATOS");
-        var resto = new List<string>();
-        for (int i = 0; i < args.Length; i++)
-        {
-            if (args[i] == "--datos" && i + 1 < args.Length) rutaDatos = args[++i];
-            else resto.Add(args[i]);
-        }
-        Construir(resto.ToArray(), null, rutaDatos).Run();
+        Construir(args, null, null).Run();
     }
 
     static WebApplication Construir(string[] args, string url, string rutaDatos)

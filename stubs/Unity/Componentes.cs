@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using UnityEngine.Events;
 
 namespace UnityEngine
 {
@@ -25,7 +24,6 @@ namespace UnityEngine
         public Texture mainTexture;
         public Material() { }
         public Material(Material m) { color = m.color; mainTexture = m.mainTexture; }
-        public void SetColor(string n, Color c) => color = c;
     }
     public class TextAsset : Object
     {
@@ -63,47 +61,38 @@ namespace UnityEngine
         public int sortingOrder;
         Material[] mats = { new Material() };
         public Material material { get => mats[0]; set => mats[0] = value; }
-        public Material sharedMaterial { get => mats[0]; set => mats[0] = value; }
         public Material[] materials { get => mats; set => mats = value; }
     }
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX, flipY;
     }
     public class MeshRenderer : Renderer { }
-    public class LineRenderer : Renderer { }
 
     /// <summary>A text on screen: the start's `show` prints it while its object is active.</summary>
     public class TextMesh : Component
     {
         public string text = "";
         public Color color = Color.white;
-        public int fontSize;
-        public float characterSize = 1;
     }
 
     public struct AnimatorStateInfo
     {
         internal string estado;
         public bool IsName(string n) => estado == n;
-        public float normalizedTime => 0;
     }
 
     /// <summary>Holds the current state; Play fires the animation events the start registered for that state.</summary>
     public class Animator : Behaviour
     {
         string estado = "normal";
-        public float speed = 1;
         public void Play(string nombre) => Play(nombre, -1, 0);
         public void Play(string nombre, int capa, float t = 0)
         {
             estado = nombre;
             gameObject.GetComponent<MotorAnimacion>().Empezar(nombre);
         }
-        public void SetTrigger(string n) => Play(n);
-        public void SetBool(string n, bool v) { }
         public void Rebind() { }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int capa) => new AnimatorStateInfo { estado = estado };
         internal void Volver(string de) { if (estado == de) estado = "normal"; }
@@ -157,19 +146,14 @@ namespace UnityEngine
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
-        public float gravityScale = 1;
-        public bool isKinematic;
     }
 
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1, pitch = 1;
-        public bool loop, mute, playOnAwake, isPlaying;
+        public bool loop, isPlaying;
         public void Play() => isPlaying = true;
         public void Stop() => isPlaying = false;
-        public void Pause() => isPlaying = false;
-        public void PlayOneShot(AudioClip c, float v = 1) { }
     }
 
     /// <summary>Screen pixels map 1:1 to world units: the start places objects at their screen points.</summary>
@@ -184,20 +168,16 @@ namespace UnityEngine
                 return principal;
             }
         }
-        public float nearClipPlane = 0.3f, orthographicSize = 5;
+        public float nearClipPlane = 0.3f;
         public float aspect => (float)Screen.width / Screen.height;
         public int depth;
         public Ray ScreenPointToRay(Vector3 p) => new Ray(new Vector3(p.x, p.y, -1000), Vector3.forward);
         public Vector3 ScreenToWorldPoint(Vector3 p) => p;
-        public Vector3 WorldToScreenPoint(Vector3 p) => p;
         public Vector3 ViewportToWorldPoint(Vector3 p) => new Vector3(p.x * Screen.width, p.y * Screen.height, p.z);
     }
 
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
     public class Canvas : Behaviour
     {
-        public Camera worldCamera;
-        public RenderMode renderMode;
         public int sortingOrder;
         public string sortingLayerName = "Default";
     }
@@ -207,37 +187,13 @@ namespace UnityEngine.UI
 {
     public class CanvasScaler : Behaviour { public float matchWidthOrHeight; }
     public class Graphic : Behaviour { public Color color = Color.white; }
-    public class Image : Graphic { public Sprite sprite; public float fillAmount = 1; }
+    public class Image : Graphic { public Sprite sprite; }
     public class Text : Graphic { public string text = ""; }
-    public class Button : Behaviour
-    {
-        public class ButtonClickedEvent : UnityEvent { }
-        public ButtonClickedEvent onClick = new ButtonClickedEvent();
-        public bool interactable = true;
-    }
+    public class Button : Behaviour { }
 }
 
-namespace UnityEngine.Events
-{
-    public delegate void UnityAction();
-    public class UnityEvent
-    {
-        readonly List<UnityAction> acciones = new List<UnityAction>();
-        public void AddListener(UnityAction a) => acciones.Add(a);
-        public void RemoveListener(UnityAction a) => acciones.Remove(a);
-        public void RemoveAllListeners() => acciones.Clear();
-        public void Invoke() { foreach (var a in acciones.ToList()) a(); }
-    }
-}
+namespace UnityEngine.Events { }
 
 namespace UnityEngine.SocialPlatforms.Impl { }
 
-namespace UnityEngine.SceneManagement
-{
-    public struct Scene { public string name; }
-    public static class SceneManager
-    {
-        public static Scene GetActiveScene() => new Scene { name = Motor.EscenaActual };
-        public static void LoadScene(string nombre) => Application.LoadLevel(nombre);
-    }
-}
+namespace UnityEngine.SceneManagement { }

@@ -24,7 +24,6 @@ namespace UnityEngine
         public override string ToString() => name;
 
         public static void Destroy(Object o, float t = 0f) => Motor.Destruir(o, t);
-        public static void DontDestroyOnLoad(Object o) { }
 
         public static T Instantiate<T>(T original) where T : Object => (T)Motor.Clonar(original, null);
         public static Object Instantiate(Object original, Vector3 posicion, Quaternion rotacion)
@@ -181,8 +180,6 @@ namespace UnityEngine
             return new Coroutine { tarea = t };
         }
         public Coroutine StartCoroutine(string metodo) => StartCoroutine((IEnumerator)Motor.Llamar(this, metodo));
-        public void StopAllCoroutines() => tareas.RemoveAll(t => t.rutina != null);
-        public static void print(object o) => Debug.Log(o);
     }
 
     public class Transform : Component, IEnumerable
@@ -192,7 +189,6 @@ namespace UnityEngine
         public Vector3 localPosition = Vector3.zero;
         public Vector3 localScale = Vector3.one;
         public Quaternion localRotation = Quaternion.identity;
-        public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
 
         public Transform parent { get => padre; set => SetParent(value); }
         public int childCount => hijos.Count;
@@ -210,7 +206,6 @@ namespace UnityEngine
                 localPosition = new Vector3(e.x == 0 ? 0 : d.x / e.x, e.y == 0 ? 0 : d.y / e.y, e.z == 0 ? 0 : d.z / e.z);
             }
         }
-        public Quaternion rotation { get => localRotation; set => localRotation = value; }
         public Vector3 eulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
 
         public void SetParent(Transform p) => SetParent(p, true);

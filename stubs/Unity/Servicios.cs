@@ -63,7 +63,6 @@ namespace UnityEngine
         public static bool Detallado = Environment.GetEnvironmentVariable("SOPA_LOG") != "0";
         public static void Log(object o) { if (Detallado) Salida("[log] " + o); }
         public static void LogWarning(object o) => Log(o);
-        public static void LogError(object o) => Salida("[error] " + o);
         public static void LogException(Exception e) => Salida("[exception] " + e);
     }
 
@@ -114,7 +113,6 @@ namespace UnityEngine
         public static Vector3 mousePosition;
         public static bool multiTouchEnabled;
         public static Touch[] touches = new Touch[0];
-        public static int touchCount => touches.Length;
         static bool pulsado, bajado, subido;
         static readonly Queue<(bool? pulsar, Vector3 pos, KeyCode tecla)> cola = new Queue<(bool?, Vector3, KeyCode)>();
         static readonly HashSet<KeyCode> teclas = new HashSet<KeyCode>();
@@ -155,10 +153,8 @@ namespace UnityEngine
         }
 
         public static bool GetMouseButton(int b) => b == 0 && pulsado;
-        public static bool GetMouseButtonDown(int b) => b == 0 && bajado;
         public static bool GetMouseButtonUp(int b) => b == 0 && subido;
         public static bool GetKeyDown(KeyCode k) => teclas.Contains(k);
-        public static bool GetKey(KeyCode k) => teclas.Contains(k);
     }
 
     public struct Ray
@@ -273,12 +269,8 @@ namespace UnityEngine
 
     [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)] public class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute(string h) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : Attribute { public TooltipAttribute(string h) { } }
     [AttributeUsage(AttributeTargets.Field)]
     public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public class RequireComponent : Attribute { public RequireComponent(Type t) { } }
 
     /// <summary>The Android bridge: no Android here; calls are recorded, nothing is launched. startActivity (the
     /// share sheet) is printed, and the app goes to background and back as it does while the sheet is open.</summary>
