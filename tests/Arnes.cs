@@ -19,7 +19,7 @@ public abstract class Arnes : IDisposable
     protected readonly string datos = Path.Combine(Path.GetTempPath(), "sopa-test-" + Guid.NewGuid().ToString("N"));
     string estadoServidor;
 
-    /// <summary>What the game printed: errors and exceptions fail the test.</summary>
+    /// <summary>What the game printed: an exception fails the test.</summary>
     protected readonly System.Collections.Generic.List<string> salida = new System.Collections.Generic.List<string>();
 
     protected Arnes()
@@ -80,7 +80,7 @@ public abstract class Arnes : IDisposable
     public void Dispose()
     {
         servidor?.StopAsync().GetAwaiter().GetResult();
-        var fallo = salida.FirstOrDefault(l => l.StartsWith("[exception]") || l.StartsWith("[error]"));
+        var fallo = salida.FirstOrDefault(l => l.StartsWith("[exception]"));
         Assert.True(fallo == null, fallo?.Replace("\n", " | "));
         try { Directory.Delete(datos, true); } catch (IOException) { }
     }

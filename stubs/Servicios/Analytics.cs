@@ -14,8 +14,8 @@ namespace UnityEngine.Analytics
         public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData)
         {
             if (string.IsNullOrEmpty(customEventName)) return AnalyticsResult.InvalidData;
-            var copia = eventData == null ? new Dictionary<string, object>() : new Dictionary<string, object>(eventData);
-            Debug.Log("[analytics] " + customEventName + (copia.Count == 0 ? "" : " {" + string.Join(", ", copia.Select(p => p.Key + ": " + p.Value)) + "}"));
+            bool sinDatos = eventData == null || eventData.Count == 0;
+            Debug.Log("[analytics] " + customEventName + (sinDatos ? "" : " {" + string.Join(", ", eventData.Select(p => p.Key + ": " + p.Value)) + "}"));
             return AnalyticsResult.Ok;
         }
     }
