@@ -64,7 +64,9 @@ public class AudioManager : MonoBehaviour
 
     public void PararMusica()
     {
-        musicas[idMusicaPlaying].Stop();
+        // Nothing to stop while no track has been picked yet, e.g. with music off since the start.
+        if (idMusicaPlaying >= 0)
+            musicas[idMusicaPlaying].Stop();
     }
 
     private void InitSonido(string fichero)

@@ -21,9 +21,9 @@ public class BotonesController : MonoBehaviour {
 	}
 
 	public void MostrarPubliPorGemas(){
-		// The ready check uses Unity Ads, but the ad itself is shown through publiGoogle. The
-		// click sound and event only fire when an ad is available.
-		if (Advertisement.IsReady())
+		// The ready check asks publiGoogle, which shows the ad. The click sound and event only
+		// fire when an ad is available.
+		if (publiGoogle.PubliPostPartidaCargada())
 		{
 			Analytics.CustomEvent("PubliFinPartida");
 			audio.PlayBoton();

@@ -233,10 +233,10 @@ public class Crossword : MonoBehaviour
 
             contador = 0;
 
-            // Collects maxWordsNumber+1 candidates that neither contain nor sit inside an earlier
-            // pick, so no hidden word shows up inside another; running out of usable words makes
-            // contador pass the end of the array and throw.
-            while (wordsRemote.Count<maxWordsNumber+1) //coge las palabras que estan desordenadas
+            // Collects up to maxWordsNumber+1 candidates that neither contain nor sit inside an
+            // earlier pick, so no hidden word shows up inside another; it stops at the end of the
+            // array, which a fixed list, wanting all its words, always reaches.
+            while (wordsRemote.Count<maxWordsNumber+1 && contador < words.Length) //coge las palabras que estan desordenadas
             {
 
                 //si la palabra nueva no esta contenida en ninguna palabra anterior, hacerlo ya que se tienen que ver su palabra entera
@@ -261,7 +261,7 @@ public class Crossword : MonoBehaviour
         }
 
         //Clamp values...
-        Mathf.Clamp01(sensibility);
+        sensibility = Mathf.Clamp01(sensibility);
 
         // Every cell starts as "" so PlaceWord can tell free cells, and FillRest later fills only
         // those.
@@ -290,9 +290,9 @@ public class Crossword : MonoBehaviour
         PlaceWords();
         FillRest();
 
-        // Fewer than six placed words would leave labels blank, so the board is rebuilt; the
-        // recursion has no depth limit.
-        if (placedWords.Count < 6)
+        // Fewer than six placed words would leave labels blank, so the board is rebuilt, unless
+        // fewer are wanted; the recursion has no depth limit.
+        if (placedWords.Count < Mathf.Min(6, maxWordsNumber))
         {
             ReiniciarTablero();
         }
@@ -733,12 +733,13 @@ public class Crossword : MonoBehaviour
 
     /// <summary>
     /// Tries up to 300 random starts per random direction, picking a new direction after each
-    /// failed batch; marker is never reset here and stops retrying once it passes 500, so later
-    /// words may stay unplaced.
+    /// failed batch; marker counts the batches of one board and stops retrying once it passes 500,
+    /// so later words may stay unplaced.
     /// </summary>
     private void PlaceWords()
     {
         System.Random r = new System.Random();
+        marker = 0;
 
         //numero de intentos para colocar una palabra: 300
 
@@ -963,5 +964,7 @@ public class Crossword : MonoBehaviour
             }
 
         }
+
+        GUILayout.EndVertical();
 	}
 }

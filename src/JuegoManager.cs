@@ -607,7 +607,7 @@ public class JuegoManager : MonoBehaviour
                 }
             }
         }
-        this.uiManager.refrescarcontadoresResumen(this.jug1.gemas, this.jug2.gemas);
+        this.uiManager.refrescarcontadoresResumen(this.cont1, this.cont2);
     }
     public void videoPorGemasVisto(bool success)
     {

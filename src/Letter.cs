@@ -38,12 +38,11 @@ public class Letter : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-        // Only the tile currently under the pointer acts. With zero or one tile selected it adds
-        // itself as the first letter; otherwise the line runs from the first selected tile to this
-        // one.
+        // Only the tile currently under the pointer acts. With no tile selected it adds itself as
+        // the first letter; otherwise the line runs from the first selected tile to this one.
         if (Crossword.Instance.ready && Crossword.Instance.current == this.gameObject)
         {
-            if (Crossword.Instance.selected.Count > 1)
+            if (Crossword.Instance.selected.Count > 0)
                 SeleccionarLineaRecta(Crossword.Instance.selected[0].GetComponent<Letter>().horizontal, Crossword.Instance.selected[0].GetComponent<Letter>().vertical, horizontal, vertical);
             else
             {
@@ -59,12 +58,13 @@ public class Letter : MonoBehaviour {
         {
             if (!solvedRemote)
             {
-                if (this.GetComponent<SpriteRenderer>().color != Crossword.Instance.correctColor)
+                if (this.GetComponent<SpriteRenderer>().color != Crossword.Instance.correctColor && this.GetComponent<SpriteRenderer>().color != Crossword.Instance.correctIntersectionRojo)
                     pintarCorrecto(this.GetComponent<SpriteRenderer>());
 
                 // The material colour check doubles as a "not yet animated" flag, so the bounce
-                // plays once when the tile first turns solved, not every frame.
-                if (this.GetComponent<Renderer>().materials[0].color != Crossword.Instance.correctColor)
+                // plays once when the tile first turns solved, not every frame. The intersection
+                // colour counts as painted, so it is kept.
+                if (this.GetComponent<Renderer>().materials[0].color != Crossword.Instance.correctColor && this.GetComponent<Renderer>().materials[0].color != Crossword.Instance.correctIntersectionRojo)
                 {
                     EfectoBoing();
                     pintarCorrecto(this.GetComponent<Renderer>().materials[0]);
@@ -72,10 +72,10 @@ public class Letter : MonoBehaviour {
             }
             else
             {
-                if (this.GetComponent<SpriteRenderer>().color != Crossword.Instance.correctColorRemote)
+                if (this.GetComponent<SpriteRenderer>().color != Crossword.Instance.correctColorRemote && this.GetComponent<SpriteRenderer>().color != Crossword.Instance.correctIntersectionVerde)
                     pintarRemoto(this.GetComponent<SpriteRenderer>());
 
-                if (this.GetComponent<Renderer>().materials[0].color != Crossword.Instance.correctColorRemote)
+                if (this.GetComponent<Renderer>().materials[0].color != Crossword.Instance.correctColorRemote && this.GetComponent<Renderer>().materials[0].color != Crossword.Instance.correctIntersectionVerde)
                 {
                     EfectoBoing();
                     pintarRemoto(this.GetComponent<Renderer>().materials[0]);

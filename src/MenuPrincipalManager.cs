@@ -602,7 +602,7 @@ public class MenuPrincipalManager : MonoBehaviour
 			}
 			
 			// The table is only filled when the last entry has a league end date.
-			if (FechaFinLiga.Length>0) {
+			if (!string.IsNullOrEmpty(FechaFinLiga)) {
 				UIMenu.SetTextosRanking(Nicks, Victorias, Derrotas, Palabras, Liga, estado == 1, posUser);
 			} 
 		}
@@ -743,8 +743,8 @@ public class MenuPrincipalManager : MonoBehaviour
 	public void RespuestaReportarPartida(string respuesta) {
 		
 		Debug.Log("resp rep: "+respuesta);
-		// An empty answer also clears the saved match, the same as an OK.
-		if (respuesta.Length==0 || Utils.RESPUESTA_OK.Equals(respuesta)) {
+		// Only an OK clears the saved match; after a failed request it is sent again at the next start.
+		if (Utils.RESPUESTA_OK.Equals(respuesta)) {
 			PlayerPrefs.SetString("UltimaPartida", "");
 		}
 	}

@@ -68,6 +68,7 @@ public class PHPMenuManager : MonoBehaviour {
 			Debug.Log("Error llamando al PHP: " + data_post.error );
 		}else{
 			menuPPL.RespuestaObtenerPartida(data_post.text);
+			GestionProcesos(-1);
 			Debug.Log("PHP Retorno: " + data_post.text);
 		}
 	}
@@ -97,6 +98,7 @@ public class PHPMenuManager : MonoBehaviour {
 			Debug.Log("Error llamando al PHP: " + data_post.error );
 		}else{
 			menuPPL.RespuestaObtenerPartida(data_post.text);
+			GestionProcesos(-1);
 			Debug.Log("PHP Retorno: " + data_post.text);
 		}
 	}

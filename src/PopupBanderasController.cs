@@ -52,9 +52,8 @@ public class PopupBanderasController : MonoBehaviour {
 			}
 		}
 
-		// This is integer division, so 40 shown flags give 2 pages. With fewer than 20,
-		// totalPaginas is 0 and every page is rejected.
-		int totalPaginas = conteoAux / 20;
+		// Rounded up, so 45 shown flags give 3 pages, the last one partial, and fewer than 20 give 1.
+		int totalPaginas = (conteoAux + 19) / 20;
 
 		//valido si se quiere cambiar de pagina antes de 0, o despues de la ultima por slide
 		if(p > totalPaginas - 1 || p < 0)

@@ -33,8 +33,8 @@ public class PowerUp : MonoBehaviour
 
     public PowerUp(MenuPrincipalManager _menu,int _idPersonaje, GameObject _objetoPowerup){
         menu=_menu;
-        setIdPersonaje(_idPersonaje);
         objetoPowerup=_objetoPowerup;
+        setIdPersonaje(_idPersonaje);
     }
 
     public PowerUp(JuegoManager _juego,int _idPersonaje, GameObject _objetoPowerup, bool _jugadorLocal){

@@ -36,6 +36,9 @@ public class PubliGoogle : MonoBehaviour
     public bool initIntervalo;
     public bool initPostPartida;
 
+    // Set by a reward, so the close that follows it does not report the video as not watched.
+    bool recompensado;
+
     // Start is called before the first frame update
 
     void Start()
@@ -119,6 +122,7 @@ public class PubliGoogle : MonoBehaviour
     /// </summary>
     public void HandleVideoVistoEnergia(object sender, GoogleMobileAds.Api.Reward args)
     {
+        recompensado = true;
         string type = args.Type;
         double amount = args.Amount;
 
@@ -136,6 +140,7 @@ public class PubliGoogle : MonoBehaviour
 
     public void HandleVideoVistoIntervalo(object sender, GoogleMobileAds.Api.Reward args)
     {
+        recompensado = true;
         string type = args.Type;
         double amount = args.Amount;
 
@@ -154,6 +159,7 @@ public class PubliGoogle : MonoBehaviour
 
     public void HandleVideoVistoPostPartida(object sender, GoogleMobileAds.Api.Reward args)
     {
+        recompensado = true;
         string type = args.Type;
         double amount = args.Amount;
 
@@ -216,10 +222,16 @@ public class PubliGoogle : MonoBehaviour
     }
 
     /// <summary>
-    /// Reports the video as not watched, with the same analytics values as a failure to show.
+    /// A close after the reward only ends the video. A close without it reports the video as not
+    /// watched, with the same analytics values as a failure to show.
     /// </summary>
     public void HandleVideoClosedEnergia(object sender, System.EventArgs args)
     {
+        if (recompensado)
+        {
+            recompensado = false;
+            return;
+        }
 
         string eventName = "Publi";
         Dictionary<string, object> eventParam = new Dictionary<string, object>();
@@ -234,6 +246,11 @@ public class PubliGoogle : MonoBehaviour
 
     public void HandleVideoClosedIntervalo(object sender, System.EventArgs args)
     {
+        if (recompensado)
+        {
+            recompensado = false;
+            return;
+        }
 
         string eventName = "Publi";
         Dictionary<string, object> eventParam = new Dictionary<string, object>();
@@ -248,6 +265,11 @@ public class PubliGoogle : MonoBehaviour
 
     public void HandleVideoClosedPostPartida(object sender, System.EventArgs args)
     {
+        if (recompensado)
+        {
+            recompensado = false;
+            return;
+        }
 
         string eventName = "Publi";
         Dictionary<string, object> eventParam = new Dictionary<string, object>();
@@ -282,6 +304,11 @@ public class PubliGoogle : MonoBehaviour
         {
             intervaloRewardedAd.Show();
         }
+    }
+
+    public bool PubliPostPartidaCargada()
+    {
+        return postpartidaRewardedAd.IsLoaded();
     }
 
     public void MostrarPubliPostPartida()

@@ -93,6 +93,7 @@ public class ShareImageCanvas : MonoBehaviour
         screenShot.Apply();
 
         byte[] bytes = screenShot.EncodeToPNG();
+        Destroy(screenShot);
         // Timestamped to the second, so two shares in the same second overwrite one file.
         string filename = Path.Combine(Application.persistentDataPath,
             System.DateTime.Now.ToString("yyyy-MM-dd-HHmmss") + ".png");
@@ -108,7 +109,7 @@ public class ShareImageCanvas : MonoBehaviour
         intentObject.Call<AndroidJavaObject>("setType", "text/plain");
         intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), LM.Text(mensaje) ?? "");
         intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), "SUBJECT");
-        intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
+        intentObject.Call<AndroidJavaObject>("setType", "image/png");
         AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
         currentActivity.Call("startActivity", intentObject);

@@ -424,9 +424,9 @@ public class UIManager : MonoBehaviour
 		minutos = 0;
 		segundos = tiempo;
 		// Splits the remaining seconds into minutes and seconds for the clock. For example, 125
-		// gives minutos 2 and segundos 5, shown as "02:05".
-		while (segundos > 60) {
-			if (segundos - 60 > 0) {
+		// gives minutos 2 and segundos 5, shown as "02:05", and 60 gives "01:00".
+		while (segundos >= 60) {
+			if (segundos - 60 >= 0) {
 				minutos = minutos + 1;
 				segundos = segundos - 60;
 			}
@@ -911,7 +911,7 @@ public class UIManager : MonoBehaviour
 			contEscape++;
 		}
 		Debug.Log ("CONT ESCAPE "+contEscape);
-		if (contEscape >= 50) {
+		if (letrasCortocircuito.Contains (letra.name)) {
 			return;
 		}
 		// The letter is recorded so that later short circuits never pick it again.
@@ -936,6 +936,7 @@ public class UIManager : MonoBehaviour
 		GameObject objEfecto = Instantiate (GameObject.Find ("impacto_rayo"));
 		objEfecto.layer = LayerMask.NameToLayer ("Particulas");
 		objEfecto.transform.position = letra.transform.position;
+		Destroy (objEfecto, 1.7f);
 
 	}
 

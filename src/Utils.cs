@@ -303,7 +303,7 @@ public static class Utils
 	// COLORES: Amarillo=#FFFF00FF, Rojo=#FF0000FF, Verde=#008000FF
 
 	public static string pintarTexto(string texto, string color){
-		return "<color = "+color+">" + texto + "</color>";
+		return "<color="+color+">" + texto + "</color>";
 	}
 	
 	public static bool tienePersonaje(Usuario us, int personaje){
@@ -324,9 +324,7 @@ public static class Utils
 	
 	public static bool tieneBandera(Usuario us, int bandeera){
 		
-		// Flags are read from the same string as characters, so index meanings are shared with
-		// tienePersonaje.
-		return us.Personajes.ToCharArray()[bandeera] == '1';
+		return us.Banderas.ToCharArray()[bandeera] == '1';
 	}
 	
 	

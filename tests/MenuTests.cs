@@ -63,6 +63,7 @@ public class MenuTests : Arnes
         var rival = JsonMapper.ToObject<Partida>(PlayerPrefs.GetString("PartidaDescargada"));
         Assert.NotEqual("1000", rival.UsuarioID);
         Assert.Contains("txtEnergiaHud: 5/6", Pantalla());
+        Assert.Null(GameObject.Find("Cargando")); // the loading indicator is hidden again
         Orden("wait 7");
         Assert.Equal("SopaLetras", Application.loadedLevelName);
     }
@@ -103,6 +104,7 @@ public class MenuTests : Arnes
         Assert.Contains("No tienes suficientes gemas para comprar energía", Pantalla());
         Orden("click Botones MostrarPubliPorEnergia");
         Assert.Equal(4, Config.Energia);
+        Assert.DoesNotContain(salida, l => l.Contains("cancelado")); // the close after the reward is no cancel
 
         Environment.SetEnvironmentVariable("SOPA_DATOS", datos + "-lleno");
         PlayerPrefs.Recargar();
@@ -289,6 +291,14 @@ public class MenuTests : Arnes
         Assert.Equal("3", UsuarioGuardado.Bandera);
         Assert.Equal("3", GameObject.Find("banderaSeleccionada").GetComponent<SpriteRenderer>().sprite.name);
         Assert.DoesNotContain("popup_banderas", Pantalla());
+
+        // Fewer than twenty shown flags still make a page.
+        Perfil(u => u.Banderas = "0101000000" + new string('2', 190));
+        Empezar();
+        Orden("click Botones MostrarPopupBanderas");
+        Assert.Contains("HistoriaBanderas: 1/1", Pantalla());
+        Orden("tap bandera1");
+        Assert.Equal("1", UsuarioGuardado.Bandera);
     }
 
     [Fact]

@@ -89,6 +89,17 @@ public class PartidaTests : Arnes
         Assert.Contains(AndroidNativeAudio.Reproducidos, s => s.Contains("perfect"));
         Orden("wait 2");
         Assert.Equal(6, Sopa.palabrasColocadas.Count(x => !x.encontrada));
+
+        // A tile of the player's word that the rival's word crosses keeps the intersection colour.
+        string[] Letras(PalabraColocada x) => x.letras.Split(';');
+        PalabraColocada Cruzada() => Sopa.palabrasColocadas.FirstOrDefault(x => Sopa.palabrasColocadas.Any(y => y != x && Letras(y).Intersect(Letras(x)).Any()));
+        while (Cruzada() == null) Juego.reiniciarTablero();
+        var rival = Cruzada();
+        while (Sopa.palabrasColocadas.Any(x => !x.encontrada && x != rival)) Arrastrar(Pendiente(x => x != rival));
+        while (!rival.encontrada) Orden("wait 0.5");
+        Orden("wait 0.2");
+        var cruce = Letras(rival).First(t => Sopa.palabrasColocadas.Any(y => y != rival && Letras(y).Contains(t)));
+        Assert.Equal(Sopa.correctIntersectionVerde, GameObject.Find(cruce).GetComponent<SpriteRenderer>().color);
     }
 
     [Theory]

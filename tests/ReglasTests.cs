@@ -81,5 +81,12 @@ public class ReglasTests : Arnes
         Assert.Equal("2", UsuarioGuardado.Planetas);
         Assert.Equal("3", UsuarioGuardado.Derrotas);
         Assert.Equal("", PlayerPrefs.GetString("UltimaPartida"));
+
+        // A report lost on the network keeps the match for the next start.
+        PlayerPrefs.SetString("UltimaPartida", JsonMapper.ToJson(p));
+        Environment.SetEnvironmentVariable("SOPA_SERVIDOR", "http://127.0.0.1:9");
+        Inicio.Preparar();
+        Orden("wait 1");
+        Assert.NotEqual("", PlayerPrefs.GetString("UltimaPartida"));
     }
 }
