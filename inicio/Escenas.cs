@@ -47,7 +47,7 @@ public static partial class Escenas
         Resources.Cantidades["Imagenes/Space/nums"] = 6;
     }
 
-    /// <summary>Animation events of the clips the code relies on (see DESIGN.md rule 5).</summary>
+    /// <summary>Animation events of the clips the code relies on.</summary>
     public static void RegistrarEventos()
     {
         Motor.RegistrarEvento("animacion_inicio", 3f, "Iniciar");

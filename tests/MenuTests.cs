@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
-/// <summary>Menu jobs (DESIGN.md 1–13), each through the start's typed commands.</summary>
+/// <summary>What a player does in the menu, each through the start's typed commands.</summary>
 public class MenuTests : Arnes
 {
     [Fact]

@@ -5,7 +5,7 @@ using LitJson;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Match jobs (DESIGN.md 14–18): from the menu's Play into a match against the served rival.</summary>
+/// <summary>The match: from the menu's Play into a match against the served rival.</summary>
 public class PartidaTests : Arnes
 {
     JuegoManager Juego => Script<JuegoManager>("JuegoManager");

@@ -4,7 +4,7 @@ using LitJson;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules and error paths the jobs rest on.</summary>
+/// <summary>The rules and error paths the menu and the match rest on.</summary>
 public class ReglasTests : Arnes
 {
     [Fact]
