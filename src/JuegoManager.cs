@@ -510,12 +510,12 @@ public class JuegoManager : MonoBehaviour
     public void EfectoContador1Down()
     {
         jug1.gemas = 0;
-        cont1 = (float)0;
+        cont1 = 0;
         uiManager.refrescarcontadoresResumen(cont1, cont2);
     }
     public void EfectoContador2Down()
     {
-        cont2 = (float)0;
+        cont2 = 0;
         jug2.gemas = 0;
         uiManager.refrescarcontadoresResumen(cont1, cont2);
     }

@@ -54,7 +54,7 @@ public class MenuPrincipalManager : MonoBehaviour
 		// depend on it.
 		string json = PlayerPrefs.GetString("Usuario", "");
 		if (json.Length>0) {
-			usr = (Usuario) JsonMapper.ToObject<Usuario> (json);
+			usr = JsonMapper.ToObject<Usuario> (json);
 		}
 		
 		limiteAumentoGemas = Convert.ToInt32(usr.Gemas);
@@ -62,7 +62,7 @@ public class MenuPrincipalManager : MonoBehaviour
 		
 		string jsonInfo = PlayerPrefs.GetString("Info", "");
 		if (jsonInfo.Length>0) {
-			info = (InfoInicial) JsonMapper.ToObject<InfoInicial> (jsonInfo);
+			info = JsonMapper.ToObject<InfoInicial> (jsonInfo);
 		}
 		
 		
@@ -70,7 +70,7 @@ public class MenuPrincipalManager : MonoBehaviour
 		// accepts the report.
 		strUltimaPartida = PlayerPrefs.GetString("UltimaPartida", "");
 		if (strUltimaPartida.Length>0) {
-			ultimaPartida = (Partida) JsonMapper.ToObject<Partida> (strUltimaPartida);
+			ultimaPartida = JsonMapper.ToObject<Partida> (strUltimaPartida);
 			// A match that never finished counts as a loss, the same as a match lost outright.
 			if ("true".Equals(ultimaPartida.Finalizada)) {
 				if ("*EMPATE*".Equals(ultimaPartida.Ganador)) {
@@ -510,7 +510,7 @@ public class MenuPrincipalManager : MonoBehaviour
 	
 	public void RespuestaGetRecompensaLiga(string respuesta) {
 		if (respuesta.Length>0) {
-			Usuario usuario = (Usuario) JsonMapper.ToObject<Usuario> (respuesta);
+			Usuario usuario = JsonMapper.ToObject<Usuario> (respuesta);
 			if ("0".Equals(usuario.RecompensaLiga)) {
 				UIMenu.MostrarPopupRanking();
 				UIMenu.audio.PlayBoton();
@@ -709,7 +709,7 @@ public class MenuPrincipalManager : MonoBehaviour
 		if (respuesta.Length>0) {
 			PlayerPrefs.SetString("PartidaDescargada", respuesta);
 			
-			partidaDescargada = (Partida) JsonMapper.ToObject<Partida> (respuesta);
+			partidaDescargada = JsonMapper.ToObject<Partida> (respuesta);
 			ConsumirEnergia();
 			Invoke("PararEfectoBuscandoRival", 4.0f);
 		} else {
@@ -758,7 +758,7 @@ public class MenuPrincipalManager : MonoBehaviour
 		}
 		else {
 			UIMenu.MostrarPopupRegalo();
-			compra = (Compra) JsonMapper.ToObject<Compra> (respuesta);
+			compra = JsonMapper.ToObject<Compra> (respuesta);
 			
 			UIMenu.setPremio(compra);			
 			
@@ -863,9 +863,9 @@ public class MenuPrincipalManager : MonoBehaviour
 	/// </summary>
 	public void CalcularEnergia() {
 		if (config != null) {
-			if (Convert.ToDateTime(config.HoraEnergia).CompareTo(DateTime.Now)>0) {
+			if (config.HoraEnergia.CompareTo(DateTime.Now)>0) {
 				config.Energia = Utils.TOTAL_ENERGIA;
-				double totalSeconds = (Convert.ToDateTime(config.HoraEnergia) - DateTime.Now).TotalSeconds;
+				double totalSeconds = (config.HoraEnergia - DateTime.Now).TotalSeconds;
 				
 				if (totalSeconds>0) {
 					config.Energia--;
@@ -898,12 +898,12 @@ public class MenuPrincipalManager : MonoBehaviour
 	/// </summary>
 	public void ConsumirEnergia() {
 		if (config.Energia>0) {
-			if(Convert.ToDateTime(config.HoraEnergia).CompareTo(DateTime.Now)>=0){
-				config.HoraEnergia = Convert.ToDateTime(config.HoraEnergia).AddMinutes(Utils.MINUTOS_X_ENERGIA);
+			if(config.HoraEnergia.CompareTo(DateTime.Now)>=0){
+				config.HoraEnergia = config.HoraEnergia.AddMinutes(Utils.MINUTOS_X_ENERGIA);
 			}
 			else {
 				config.HoraEnergia = DateTime.Now;
-				config.HoraEnergia = Convert.ToDateTime(config.HoraEnergia).AddMinutes(Utils.MINUTOS_X_ENERGIA);
+				config.HoraEnergia = config.HoraEnergia.AddMinutes(Utils.MINUTOS_X_ENERGIA);
 			}
 			
 			config.Energia--;
@@ -1359,7 +1359,7 @@ public class MenuPrincipalManager : MonoBehaviour
 			string json = PlayerPrefs.GetString("CompraIAP", "");
 			if (json.Length>0) {
 				
-				CompraIAP reporteIAP = (CompraIAP) JsonMapper.ToObject<CompraIAP> (json);
+				CompraIAP reporteIAP = JsonMapper.ToObject<CompraIAP> (json);
 				
 				// Legendary items then need a second request that records the character; other
 				// items go straight to the reward popup.

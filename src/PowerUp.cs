@@ -66,7 +66,7 @@ public class PowerUp : MonoBehaviour
             case 0:
             case 3:
                 tipo=Tipo.TIPO_POWERUP_RADAR;
-                objetoPowerup.GetComponentInChildren<SpriteRenderer>().sprite=Resources.Load<Sprite>("Imagenes/Space/powerups/pw_radar") as Sprite;;
+                objetoPowerup.GetComponentInChildren<SpriteRenderer>().sprite=Resources.Load<Sprite>("Imagenes/Space/powerups/pw_radar");
                 
                 nombre="Radar";
                 rareza=Rareza.COMUN;
@@ -75,7 +75,7 @@ public class PowerUp : MonoBehaviour
             case 4:
             case 6:
                 tipo=Tipo.TIPO_POWERUP_RAYOS;
-                objetoPowerup.GetComponentInChildren<SpriteRenderer>().sprite=Resources.Load<Sprite>("Imagenes/Space/powerups/pw_rayo") as Sprite;
+                objetoPowerup.GetComponentInChildren<SpriteRenderer>().sprite=Resources.Load<Sprite>("Imagenes/Space/powerups/pw_rayo");
                 
                 nombre="Rayos";
                 rareza=Rareza.COMUN;
@@ -84,7 +84,7 @@ public class PowerUp : MonoBehaviour
             case 5:
             case 8:
                 tipo=Tipo.TIPO_POWERUP_X3;
-                objetoPowerup.GetComponentInChildren<SpriteRenderer>().sprite=Resources.Load<Sprite>("Imagenes/Space/powerups/pw_x3") as Sprite;
+                objetoPowerup.GetComponentInChildren<SpriteRenderer>().sprite=Resources.Load<Sprite>("Imagenes/Space/powerups/pw_x3");
                 
                 nombre="Destello";
                 rareza=Rareza.RARO;
@@ -93,7 +93,7 @@ public class PowerUp : MonoBehaviour
             case 1:
             case 7:
                 tipo=Tipo.TIPO_POWERUP_FINAL;
-                objetoPowerup.GetComponentInChildren<SpriteRenderer>().sprite=Resources.Load<Sprite>("Imagenes/Space/powerups/pw_final") as Sprite;
+                objetoPowerup.GetComponentInChildren<SpriteRenderer>().sprite=Resources.Load<Sprite>("Imagenes/Space/powerups/pw_final");
                 
                 nombre="Sprint";
                 rareza=Rareza.RARO;
@@ -101,7 +101,7 @@ public class PowerUp : MonoBehaviour
                 break;
             case 9:
                 tipo=Tipo.TIPO_POWERUP_GEMAS10;
-                objetoPowerup.GetComponentInChildren<SpriteRenderer>().sprite=Resources.Load<Sprite>("Imagenes/Space/powerups/pw_gemas10") as Sprite;
+                objetoPowerup.GetComponentInChildren<SpriteRenderer>().sprite=Resources.Load<Sprite>("Imagenes/Space/powerups/pw_gemas10");
                 
                 nombre="Minero";
                 rareza=Rareza.COMUN;
@@ -110,7 +110,7 @@ public class PowerUp : MonoBehaviour
             case 2: 
             case 10:
                 tipo=Tipo.TIPO_POWERUP_LASER;
-                objetoPowerup.GetComponentInChildren<SpriteRenderer>().sprite=Resources.Load<Sprite>("Imagenes/Space/powerups/pw_laser") as Sprite;
+                objetoPowerup.GetComponentInChildren<SpriteRenderer>().sprite=Resources.Load<Sprite>("Imagenes/Space/powerups/pw_laser");
                 
                 nombre="Pistola láser";
                 rareza=Rareza.COMUN;
@@ -118,28 +118,28 @@ public class PowerUp : MonoBehaviour
                 break;
             case 11:
                 tipo=Tipo.TIPO_POWERUP_GEMAS40;
-                objetoPowerup.GetComponentInChildren<SpriteRenderer>().sprite=Resources.Load<Sprite>("Imagenes/Space/powerups/pw_gemas40") as Sprite;
+                objetoPowerup.GetComponentInChildren<SpriteRenderer>().sprite=Resources.Load<Sprite>("Imagenes/Space/powerups/pw_gemas40");
                 nombre="Cazatesosros";
                 rareza=Rareza.LEGENDARIO;
                 descripcion="Al terminar la partida obtienes un 40% de gemas adicional.";
                 break;
             case 12:
                 tipo=Tipo.TIPO_POWERUP_MEGA_SPRINT;
-                objetoPowerup.GetComponentInChildren<SpriteRenderer>().sprite=Resources.Load<Sprite>("Imagenes/Space/powerups/pw_megasprint") as Sprite;
+                objetoPowerup.GetComponentInChildren<SpriteRenderer>().sprite=Resources.Load<Sprite>("Imagenes/Space/powerups/pw_megasprint");
                 nombre="Mega Sprint";
                 rareza=Rareza.LEGENDARIO;
                 descripcion="Las palabras encontradas en los últimos 10 segundos puntuan el doble.";
                 break;
             case 13:
                 tipo=Tipo.TIPO_POWERUP_CORTOCIRCUITO;
-                objetoPowerup.GetComponentInChildren<SpriteRenderer>().sprite=Resources.Load<Sprite>("Imagenes/Space/powerups/pw_cortocircuito") as Sprite;
+                objetoPowerup.GetComponentInChildren<SpriteRenderer>().sprite=Resources.Load<Sprite>("Imagenes/Space/powerups/pw_cortocircuito");
                 nombre="Cortocircuito";
                 rareza=Rareza.LEGENDARIO;
                 descripcion="Cada 2 segundos desaparece una letra de tu tablero.";
                 break;
             case 14:
                 tipo=Tipo.TIPO_POWERUP_TORMENTA;
-                objetoPowerup.GetComponentInChildren<SpriteRenderer>().sprite=Resources.Load<Sprite>("Imagenes/Space/powerups/pw_tormenta") as Sprite;
+                objetoPowerup.GetComponentInChildren<SpriteRenderer>().sprite=Resources.Load<Sprite>("Imagenes/Space/powerups/pw_tormenta");
                 nombre="Tormenta Eléctrica";
                 rareza=Rareza.LEGENDARIO;
                 descripcion="Al reiniciarse cada panel se descartarán 8 letras de tu tablero.";
@@ -154,25 +154,25 @@ public class PowerUp : MonoBehaviour
     /// </summary>
     public Sprite getSprite(int tipoPu){
         if(tipoPu==Tipo.TIPO_POWERUP_RAYOS)
-            return Resources.Load<Sprite>("Imagenes/Space/powerups/pw_rayo_big") as Sprite;
+            return Resources.Load<Sprite>("Imagenes/Space/powerups/pw_rayo_big");
         if(tipoPu==Tipo.TIPO_POWERUP_RADAR)
-            return Resources.Load<Sprite>("Imagenes/Space/powerups/pw_radar_big") as Sprite;
+            return Resources.Load<Sprite>("Imagenes/Space/powerups/pw_radar_big");
         if(tipoPu==Tipo.TIPO_POWERUP_X3)
-            return Resources.Load<Sprite>("Imagenes/Space/powerups/pw_x3_big") as Sprite;
+            return Resources.Load<Sprite>("Imagenes/Space/powerups/pw_x3_big");
         if(tipoPu==Tipo.TIPO_POWERUP_FINAL)
-            return Resources.Load<Sprite>("Imagenes/Space/powerups/pw_final_big") as Sprite;
+            return Resources.Load<Sprite>("Imagenes/Space/powerups/pw_final_big");
         if(tipoPu==Tipo.TIPO_POWERUP_GEMAS10)
-            return Resources.Load<Sprite>("Imagenes/Space/powerups/pw_gemas10_big") as Sprite;
+            return Resources.Load<Sprite>("Imagenes/Space/powerups/pw_gemas10_big");
         if(tipoPu==Tipo.TIPO_POWERUP_LASER)
-            return Resources.Load<Sprite>("Imagenes/Space/powerups/pw_laser_big") as Sprite;
+            return Resources.Load<Sprite>("Imagenes/Space/powerups/pw_laser_big");
         if(tipoPu==Tipo.TIPO_POWERUP_GEMAS40)
-            return Resources.Load<Sprite>("Imagenes/Space/powerups/pw_gemas40_big") as Sprite;
+            return Resources.Load<Sprite>("Imagenes/Space/powerups/pw_gemas40_big");
         if(tipoPu==Tipo.TIPO_POWERUP_MEGA_SPRINT)
-            return Resources.Load<Sprite>("Imagenes/Space/powerups/pw_megasprint_big") as Sprite;
+            return Resources.Load<Sprite>("Imagenes/Space/powerups/pw_megasprint_big");
         if(tipoPu==Tipo.TIPO_POWERUP_CORTOCIRCUITO)
-            return Resources.Load<Sprite>("Imagenes/Space/powerups/pw_cortocircuito_big") as Sprite;
+            return Resources.Load<Sprite>("Imagenes/Space/powerups/pw_cortocircuito_big");
         if(tipoPu==Tipo.TIPO_POWERUP_TORMENTA)
-            return Resources.Load<Sprite>("Imagenes/Space/powerups/pw_tormenta_big") as Sprite;
+            return Resources.Load<Sprite>("Imagenes/Space/powerups/pw_tormenta_big");
         return null;
     }
 

@@ -809,9 +809,9 @@ public class UIManager : MonoBehaviour
 			objEfecto.SetActive (true);
 			Destroy (objEfecto, objEfecto.GetComponent<FXestela> ().duracion);
 
-			// The multiplication and division are integer operations, done before Math.Round. For
+			// The multiplication and division are integer operations, so the bonus rounds down. For
 			// example, 45 gems at 10 percent gives 45*10/100 = 4, so the total becomes 49.
-			juego.jug1.gemas += int.Parse(""+Math.Round((double)(juego.jug1.gemas * porcentaje/100)));
+			juego.jug1.gemas += juego.jug1.gemas * porcentaje/100;
 			// The "+" label is written one second later, after the trail toward ResumenGemas1 has
 			// had time to travel.
 			Invoke ("AumentoGemasDelay", 1f);
