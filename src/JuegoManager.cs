@@ -260,7 +260,7 @@ public class JuegoManager : MonoBehaviour
             partidaJ1.Hash = Utils.CrearHash(partidaJ1.UsuarioID + partidaJ1.Nick + partidaJ1.Tiempos + partidaJ1.Personaje + partidaJ1.Bandera + partidaJ1.Planetas + partidaJ1.Ganador + partidaJ1.Finalizada);
             string strPartida = JsonMapper.ToJson(partidaJ1);
             // Guardamos PartidaLocal
-            PlayerPrefs.SetString("UltimaPartida", JsonMapper.ToJson(partidaJ1));
+            PlayerPrefs.SetString("UltimaPartida", strPartida);
             //Reportamos la partida
             phpManager.ReportarPartida(strPartida);
 
@@ -616,7 +616,6 @@ public class JuegoManager : MonoBehaviour
             jug1.gemas += 50;
             uiManager.OcultarBotonVideo();
             this.partidaJ1.TotalGemas = "" + this.jug1.gemas;
-            string strPartida = JsonMapper.ToJson(this.partidaJ1);
             // Guardamos PartidaLocal
             PlayerPrefs.SetString("UltimaPartida", JsonMapper.ToJson(this.partidaJ1));
             uiManager.efectoGemasVideo.GetComponent<EfectoGemasVideoFly>().Empezar();
@@ -672,7 +671,6 @@ public class JuegoManager : MonoBehaviour
         if (respuesta.Length == 0 || Utils.RESPUESTA_OK.Equals(respuesta))
         {
             this.partidaJ1.Reportada = "true";
-            string str = JsonMapper.ToJson(this.partidaJ1);
             // Guardamos PartidaLocal
             PlayerPrefs.SetString("UltimaPartida", JsonMapper.ToJson(this.partidaJ1));
         }

@@ -902,8 +902,7 @@ public class MenuPrincipalManager : MonoBehaviour
 				config.HoraEnergia = config.HoraEnergia.AddMinutes(Utils.MINUTOS_X_ENERGIA);
 			}
 			else {
-				config.HoraEnergia = DateTime.Now;
-				config.HoraEnergia = config.HoraEnergia.AddMinutes(Utils.MINUTOS_X_ENERGIA);
+				config.HoraEnergia = DateTime.Now.AddMinutes(Utils.MINUTOS_X_ENERGIA);
 			}
 			
 			config.Energia--;

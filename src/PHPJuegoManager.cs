@@ -23,10 +23,7 @@ public class PHPJuegoManager : MonoBehaviour {
 
     private string getURL(string phpFile)
     {
-        string PostDataURL_IOS = Utils.PostDataURL().Replace("$var$", phpFile);
-        string PostDataURL_Android = Utils.PostDataURLAndroid().Replace("$var$", phpFile);
-        // Always returns the Android URL; the iOS one is built but not returned.
-        return PostDataURL_Android;
+        return Utils.PostDataURLAndroid().Replace("$var$", phpFile);
     }
 
     public void ReportarPartida(string data)

@@ -31,12 +31,7 @@ public class PHPMenuManager : MonoBehaviour {
 	}
 
 	string getURL(string phpFile){
-		string postURL;
-
-		postURL = Utils.PostDataURL().Replace("$var$",phpFile) ;
-		postURL = Utils.PostDataURLAndroid().Replace("$var$",phpFile) ;
-
-		return postURL;
+		return Utils.PostDataURLAndroid().Replace("$var$",phpFile) ;
 	}
 
 	// llama al server y le pide una partida tutorial asociada a la cuenta

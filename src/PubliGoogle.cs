@@ -118,13 +118,11 @@ public class PubliGoogle : MonoBehaviour
 
     /// <summary>
     /// Logs a "Publi" event with completa true and an empty error. The game is granted the reward
-    /// whatever Type and Amount say.
+    /// whatever the ad's reward holds.
     /// </summary>
     public void HandleVideoVistoEnergia(object sender, GoogleMobileAds.Api.Reward args)
     {
         recompensado = true;
-        string type = args.Type;
-        double amount = args.Amount;
 
 
         string eventName = "Publi";
@@ -141,8 +139,6 @@ public class PubliGoogle : MonoBehaviour
     public void HandleVideoVistoIntervalo(object sender, GoogleMobileAds.Api.Reward args)
     {
         recompensado = true;
-        string type = args.Type;
-        double amount = args.Amount;
 
 
         string eventName = "Publi";
@@ -160,8 +156,6 @@ public class PubliGoogle : MonoBehaviour
     public void HandleVideoVistoPostPartida(object sender, GoogleMobileAds.Api.Reward args)
     {
         recompensado = true;
-        string type = args.Type;
-        double amount = args.Amount;
 
 
         string eventName = "Publi";

@@ -762,8 +762,6 @@ public class UIManager : MonoBehaviour
 
 		objEfecto.transform.position = origenLaser.transform.position;
 
-		objEfecto.transform.position = origenLaser.transform.position;
-
 		objEfecto.SetActive (true);
 		iTween.MoveTo (objEfecto, destinoLaser, 0.2f);
 		Destroy (objEfecto, 1.2f);
@@ -817,7 +815,6 @@ public class UIManager : MonoBehaviour
 			Invoke ("AumentoGemasDelay", 1f);
 
 			juego.partidaJ1.TotalGemas = "" + juego.jug1.gemas;
-			JsonMapper.ToJson (juego.partidaJ1);
 			// The updated gem total is stored as the last match so the bonus is kept after this
 			// screen.
 			PlayerPrefs.SetString ("UltimaPartida", JsonMapper.ToJson (juego.partidaJ1));

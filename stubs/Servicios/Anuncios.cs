@@ -38,11 +38,7 @@ namespace GoogleMobileAds.Api
         }
     }
 
-    public class Reward : EventArgs
-    {
-        public string Type;
-        public double Amount;
-    }
+    public class Reward : EventArgs { }
 
     public class AdErrorEventArgs : EventArgs
     {
@@ -83,7 +79,7 @@ namespace GoogleMobileAds.Api
             }
             cargado = false;
             UnityEngine.Debug.Salida("[anuncio] video " + unidad + " visto");
-            OnUserEarnedReward?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
+            OnUserEarnedReward?.Invoke(this, new Reward());
             OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
     }
