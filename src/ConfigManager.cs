@@ -35,9 +35,9 @@ public static class ConfigManager {
 			
 			// A Spanish system language gives Idioma 0; any other language gives 1.
 			if(("Spanish").Equals(Application.systemLanguage.ToString()))
-				config.Idioma= 0;
+				config.Idioma= Utils.IDIOMA_ESPANYOL;
 			else
-				config.Idioma= 1;
+				config.Idioma= Utils.IDIOMA_INGLES;
 
 			config.selectorPosition=Utils.POS_PRIMER_PERSONAJE;
 

@@ -68,9 +68,9 @@ public class JuegoManager : MonoBehaviour
         //Recuperamos la configuracion
         config = JsonMapper.ToObject<Configuracion>(PlayerPrefs.GetString("Configuracion", ""));
         //Asignamos el diccionario del idioma que toque.
-        if (config.Idioma == 0)
+        if (config.Idioma == Utils.IDIOMA_ESPANYOL)
             sopa.dictionary = this.diccionarioESP;
-        if (config.Idioma == 1)
+        if (config.Idioma == Utils.IDIOMA_INGLES)
             sopa.dictionary = this.diccionarioENG;
         //Ocultamos las letras del tablero y cabecera del juego
         uiManager.ocultarletrasTablero();

@@ -186,12 +186,12 @@ public class MenuPrincipalManager : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Wobbles the gift button only once the balance is above 1000 gems; called again when a gem
+	/// Wobbles the gift button only once the balance is above the gift price; called again when a gem
 	/// animation settles, so it follows the new total.
 	/// </summary>
 	public void EfectoBtnRegalo() {
 		
-		if (int.Parse(usr.Gemas) > 1000) {
+		if (int.Parse(usr.Gemas) > Utils.PRECIO_REGALO) {
 			UIMenu.EfectoBotonRegalo("btn_boing");
 		}
 		else {
