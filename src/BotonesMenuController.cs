@@ -369,7 +369,7 @@ public class BotonesMenuController : MonoBehaviour {
         if(!Utils.TutoMenuFinalizado(menuManager.config.Aux2)){
 			uiMenu.canvasTuto.GetComponent<TutoMenuScript>().ponerBtnRankingEnMenu();
 			uiMenu.enableCamaraMenu();
-			uiMenu.canvasTuto.transform.gameObject.SetActive(false);	
+			uiMenu.canvasTuto.gameObject.SetActive(false);	
 			menuManager.UIMenu.canvasTuto.GetComponent<TutoMenuScript>().mano3.SetActive(false);
 			menuManager.MostrarRanking();
 		}

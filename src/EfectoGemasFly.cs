@@ -36,9 +36,9 @@ public class EfectoGemasFly : MonoBehaviour {
 		// The target is chosen by name prefix. If the name starts with neither prefix, meter keeps
 		// its previous or inspector value. GameObject.Find only returns active objects.
 		if(gameObject.name.StartsWith("gema"))
-    		meter = GameObject.Find("GemaHud").gameObject;
+    		meter = GameObject.Find("GemaHud");
 		if(gameObject.name.StartsWith("rayo"))
-    		meter = GameObject.Find("RayoEnergia").gameObject;
+    		meter = GameObject.Find("RayoEnergia");
 			
 		Doempieza();
 

@@ -22,7 +22,7 @@ public class EfectoGemasVideoFly : MonoBehaviour
         // staggered.
         vel = UnityEngine.Random.Range(1.1f, 2f);
 
-        this.transform.gameObject.SetActive(false);
+        this.gameObject.SetActive(false);
 
 
 
@@ -34,9 +34,9 @@ public class EfectoGemasVideoFly : MonoBehaviour
     /// </summary>
     public void Empezar()
     {
-        this.transform.gameObject.SetActive(true);
+        this.gameObject.SetActive(true);
         this.transform.position = posIni;
-        meter = GameObject.Find("ResumenGemas1").gameObject;
+        meter = GameObject.Find("ResumenGemas1");
         Doempieza();
 
         Invoke("Ocultar",vel);
@@ -45,18 +45,18 @@ public class EfectoGemasVideoFly : MonoBehaviour
     private void Doempieza()
     {
 
-        this.transform.gameObject.SetActive(true);
+        this.gameObject.SetActive(true);
         Vector3 x = new Vector3(1f,1f,this.transform.localScale.z);
 
         Hashtable h = iTween.Hash("scale", x, "time", vel, "easeType", "spring");
 
 
 
-        iTween.ScaleTo(this.transform.gameObject, h);
+        iTween.ScaleTo(this.gameObject, h);
 
         //mover la posicion del icono hacia la posicion del contador de gemas
 
-        iTween.MoveTo(this.transform.gameObject, iTween.Hash("position", meter.transform.position, "time", vel, "easeType", "easeInQuad"));
+        iTween.MoveTo(this.gameObject, iTween.Hash("position", meter.transform.position, "time", vel, "easeType", "easeInQuad"));
     }
 
 
@@ -67,7 +67,7 @@ public class EfectoGemasVideoFly : MonoBehaviour
 
 
 
-        this.transform.gameObject.SetActive(false);
+        this.gameObject.SetActive(false);
     }
 
 

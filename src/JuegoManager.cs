@@ -270,18 +270,18 @@ public class JuegoManager : MonoBehaviour
     public void AumentarGemasJ1(int cantidad)
     {
         jug1.gemas += cantidad;
-        uiManager.RebindAnimacion(GameObject.Find("Displays").GetComponent<Animator>().gameObject);
-        uiManager.playAnimacion(GameObject.Find("Displays").GetComponent<Animator>().gameObject, "contGemas1");
-        uiManager.RebindAnimacion(GameObject.Find("diamante").GetComponent<Animator>().gameObject);
-        uiManager.playAnimacion(GameObject.Find("diamante").GetComponent<Animator>().gameObject, "diamante_1");
+        uiManager.RebindAnimacion(GameObject.Find("Displays"));
+        uiManager.playAnimacion(GameObject.Find("Displays"), "contGemas1");
+        uiManager.RebindAnimacion(GameObject.Find("diamante"));
+        uiManager.playAnimacion(GameObject.Find("diamante"), "diamante_1");
     }
     public void AumentarGemasJ2(int cantidad)
     {
         jug2.gemas += cantidad;
-        uiManager.RebindAnimacion(GameObject.Find("Displays").GetComponent<Animator>().gameObject);
-        uiManager.playAnimacion(GameObject.Find("Displays").GetComponent<Animator>().gameObject, "contGemas2");
-        uiManager.RebindAnimacion(GameObject.Find("diamante").GetComponent<Animator>().gameObject);
-        uiManager.playAnimacion(GameObject.Find("diamante").GetComponent<Animator>().gameObject, "diamante_2");
+        uiManager.RebindAnimacion(GameObject.Find("Displays"));
+        uiManager.playAnimacion(GameObject.Find("Displays"), "contGemas2");
+        uiManager.RebindAnimacion(GameObject.Find("diamante"));
+        uiManager.playAnimacion(GameObject.Find("diamante"), "diamante_2");
     }
     //Restar gemas a un jugador
     public void DisminuirGemasJ1(int cantidad)
@@ -290,16 +290,16 @@ public class JuegoManager : MonoBehaviour
             if(jug1.gemas > 0)
                 jug1.gemas--;
 
-        uiManager.RebindAnimacion(GameObject.Find("Displays").GetComponent<Animator>().gameObject);
-        uiManager.playAnimacion(GameObject.Find("Displays").GetComponent<Animator>().gameObject, "contGemas1");
+        uiManager.RebindAnimacion(GameObject.Find("Displays"));
+        uiManager.playAnimacion(GameObject.Find("Displays"), "contGemas1");
     }
     public void DisminuirGemasJ2(int cantidad)
     {
         for (int i = 0; i < cantidad; i++)
             if (jug2.gemas > 0)
                 jug2.gemas--;
-        uiManager.RebindAnimacion(GameObject.Find("Displays").GetComponent<Animator>().gameObject);
-        uiManager.playAnimacion(GameObject.Find("Displays").GetComponent<Animator>().gameObject, "contGemas2");
+        uiManager.RebindAnimacion(GameObject.Find("Displays"));
+        uiManager.playAnimacion(GameObject.Find("Displays"), "contGemas2");
     }
 
     /// <summary>
@@ -630,7 +630,7 @@ public class JuegoManager : MonoBehaviour
         aciertosSeguidosJ1 = 0;
 
         sopa.ReiniciarTablero();
-        uiManager.playAnimacion(GameObject.Find("maq_img").GetComponent<Animator>().gameObject, "pantalla_off");
+        uiManager.playAnimacion(GameObject.Find("maq_img"), "pantalla_off");
         uiManager.efectoAparecerTablero();
 
     }

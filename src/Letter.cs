@@ -210,8 +210,8 @@ public class Letter : MonoBehaviour {
             {
                 GameObject g = GameObject.Find("tile_" + i + "_" + v1);
 
-                Crossword.Instance.selected.Add(g.gameObject);
-                Crossword.Instance.strSelected.Add(g.gameObject.name);
+                Crossword.Instance.selected.Add(g);
+                Crossword.Instance.strSelected.Add(g.name);
                 pintarSeleccionado(g.GetComponent<SpriteRenderer>());
 
                 Crossword.Instance.selectedWord += g.GetComponent<Letter>().letter.text;
@@ -226,8 +226,8 @@ public class Letter : MonoBehaviour {
             {
                 GameObject g = GameObject.Find("tile_" + i + "_" + v1);
 
-                Crossword.Instance.selected.Add(g.gameObject);
-                Crossword.Instance.strSelected.Add(g.gameObject.name);
+                Crossword.Instance.selected.Add(g);
+                Crossword.Instance.strSelected.Add(g.name);
                 pintarSeleccionado(g.GetComponent<SpriteRenderer>());
 
                 Crossword.Instance.selectedWord += g.GetComponent<Letter>().letter.text;
@@ -242,8 +242,8 @@ public class Letter : MonoBehaviour {
             {
                 GameObject g = GameObject.Find("tile_" + h1 + "_" + i);
 
-                Crossword.Instance.selected.Add(g.gameObject);
-                Crossword.Instance.strSelected.Add(g.gameObject.name);
+                Crossword.Instance.selected.Add(g);
+                Crossword.Instance.strSelected.Add(g.name);
                 pintarSeleccionado(g.GetComponent<SpriteRenderer>());
 
                 Crossword.Instance.selectedWord += g.GetComponent<Letter>().letter.text;
@@ -258,8 +258,8 @@ public class Letter : MonoBehaviour {
             {
                 GameObject g = GameObject.Find("tile_" + h1 + "_" + i);
 
-                Crossword.Instance.selected.Add(g.gameObject);
-                Crossword.Instance.strSelected.Add(g.gameObject.name);
+                Crossword.Instance.selected.Add(g);
+                Crossword.Instance.strSelected.Add(g.name);
                 pintarSeleccionado(g.GetComponent<SpriteRenderer>());
 
                 Crossword.Instance.selectedWord += g.GetComponent<Letter>().letter.text;
@@ -276,8 +276,8 @@ public class Letter : MonoBehaviour {
                 // visits (5,5), (4,4), (3,3).
                 GameObject g = GameObject.Find("tile_" + (h1-(v1-i)) + "_" + i);
 
-                Crossword.Instance.selected.Add(g.gameObject);
-                Crossword.Instance.strSelected.Add(g.gameObject.name);
+                Crossword.Instance.selected.Add(g);
+                Crossword.Instance.strSelected.Add(g.name);
                 pintarSeleccionado(g.GetComponent<SpriteRenderer>());
 
                 Crossword.Instance.selectedWord += g.GetComponent<Letter>().letter.text;
@@ -292,8 +292,8 @@ public class Letter : MonoBehaviour {
             {
                 GameObject g = GameObject.Find("tile_" + (h1 + (v1 - i)) + "_" + i);
 
-                Crossword.Instance.selected.Add(g.gameObject);
-                Crossword.Instance.strSelected.Add(g.gameObject.name);
+                Crossword.Instance.selected.Add(g);
+                Crossword.Instance.strSelected.Add(g.name);
                 pintarSeleccionado(g.GetComponent<SpriteRenderer>());
 
                 Crossword.Instance.selectedWord += g.GetComponent<Letter>().letter.text;
@@ -308,8 +308,8 @@ public class Letter : MonoBehaviour {
             {
                 GameObject g = GameObject.Find("tile_" + (h1-(i-v1)) + "_" + i);
 
-                Crossword.Instance.selected.Add(g.gameObject);
-                Crossword.Instance.strSelected.Add(g.gameObject.name);
+                Crossword.Instance.selected.Add(g);
+                Crossword.Instance.strSelected.Add(g.name);
                 pintarSeleccionado(g.GetComponent<SpriteRenderer>());
 
                 Crossword.Instance.selectedWord += g.GetComponent<Letter>().letter.text;
@@ -324,8 +324,8 @@ public class Letter : MonoBehaviour {
             {
                 GameObject g = GameObject.Find("tile_" + (h1 + (i - v1)) + "_" + i);
 
-                Crossword.Instance.selected.Add(g.gameObject);
-                Crossword.Instance.strSelected.Add(g.gameObject.name);
+                Crossword.Instance.selected.Add(g);
+                Crossword.Instance.strSelected.Add(g.name);
                 pintarSeleccionado(g.GetComponent<SpriteRenderer>());
 
                 Crossword.Instance.selectedWord += g.GetComponent<Letter>().letter.text;

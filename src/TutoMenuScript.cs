@@ -197,8 +197,8 @@ public class TutoMenuScript : MonoBehaviour {
 
         MeshRenderer[] textos = this.btnRanking.GetComponentsInChildren<MeshRenderer>();
         foreach (MeshRenderer t in textos) {
-            t.GetComponent<MeshRenderer>().sortingLayerName = "Popup";
-            t.GetComponent<MeshRenderer>().sortingOrder = 2;
+            t.sortingLayerName = "Popup";
+            t.sortingOrder = 2;
         }
     }
 
@@ -220,8 +220,8 @@ public class TutoMenuScript : MonoBehaviour {
 
         MeshRenderer[] textos = this.btnRanking.GetComponentsInChildren<MeshRenderer>();
         foreach (MeshRenderer t in textos) {
-            t.GetComponent<MeshRenderer>().sortingLayerName = "Texto";
-            t.GetComponent<MeshRenderer>().sortingOrder = 5;
+            t.sortingLayerName = "Texto";
+            t.sortingOrder = 5;
         }
     }
 

@@ -405,20 +405,20 @@ public class UIManager : MonoBehaviour
 		//comprobacion exclusiva del cambio de bandera.
 		if (posicionBandera != "J1" && juego.jug1.gemas > juego.jug2.gemas) {
 			posicionBandera = "J1";
-			playAnimacion (bandera1.gameObject, "b1_mostrar");
-			playAnimacion (bandera2.gameObject, "b2_ocultar");
+			playAnimacion (bandera1, "b1_mostrar");
+			playAnimacion (bandera2, "b2_ocultar");
 			juego.audio.Play ("bandera");
 
 		} else if (posicionBandera != "J2" && juego.jug2.gemas > juego.jug1.gemas) {
 			posicionBandera = "J2";
-			playAnimacion (bandera2.gameObject, "b2_mostrar");
-			playAnimacion (bandera1.gameObject, "b1_ocultar");
+			playAnimacion (bandera2, "b2_mostrar");
+			playAnimacion (bandera1, "b1_ocultar");
 			juego.audio.Play ("bandera");
 
 		} else if (posicionBandera != "" && juego.jug1.gemas == juego.jug2.gemas) {
 			posicionBandera = "";
-			playAnimacion (bandera1.gameObject, "b1_ocultar");
-			playAnimacion (bandera2.gameObject, "b2_ocultar");
+			playAnimacion (bandera1, "b1_ocultar");
+			playAnimacion (bandera2, "b2_ocultar");
 			juego.audio.Play ("bandera");
 		}
 		minutos = 0;
@@ -536,8 +536,8 @@ public class UIManager : MonoBehaviour
 	}
 
 	public void MoverJugadoresToResumen(GameObject jug1, GameObject jug2, int ganador) {
-		jug1.transform.SetParent (planetaPostPartida.gameObject.transform);
-		jug2.transform.SetParent (planetaPostPartida.gameObject.transform);
+		jug1.transform.SetParent (planetaPostPartida.transform);
+		jug2.transform.SetParent (planetaPostPartida.transform);
 		// Characters 11 and 14 are placed at their own heights on the summary planet; every other
 		// character sits at 1150.
 		if (int.Parse (juego.jug1.usuario.Personaje) == 11) {
@@ -554,7 +554,7 @@ public class UIManager : MonoBehaviour
 		} else {			
 			jug2.transform.localPosition = new Vector3 (350, 1150, jug2.transform.localPosition.z);
 		}
-		juego.powerupJ1.objetoPowerup.transform.SetParent (planetaPostPartida.gameObject.transform);
+		juego.powerupJ1.objetoPowerup.transform.SetParent (planetaPostPartida.transform);
 		juego.powerupJ1.objetoPowerup.transform.localPosition = new Vector3 (-550, 1000, jug1.transform.localPosition.z);
 
 		if (ganador == 1) {
@@ -580,7 +580,7 @@ public class UIManager : MonoBehaviour
 	}
 
 	public void MoverJugadorToTorre(GameObject jug){
-			jug.transform.SetParent (torre.gameObject.transform);
+			jug.transform.SetParent (torre.transform);
 
 	
 	}
