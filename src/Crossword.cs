@@ -174,7 +174,7 @@ public class Crossword : MonoBehaviour
     public void ReiniciarTablero()
     {
         solved = 0;
-        List<string> wordsRemote = new List<string>();
+        List<string> candidatas = new List<string>();
         pausaGUI=true;
 
         //Limpia todo
@@ -225,7 +225,7 @@ public class Crossword : MonoBehaviour
         // with fewer distinct usable words than maxWordsNumber never ends this loop.
         while (_words.Count < maxWordsNumber)
         {
-            wordsRemote.Clear();
+            candidatas.Clear();
 
 
 
@@ -236,13 +236,13 @@ public class Crossword : MonoBehaviour
             // Collects up to maxWordsNumber+1 candidates that neither contain nor sit inside an
             // earlier pick, so no hidden word shows up inside another; it stops at the end of the
             // array, which a fixed list, wanting all its words, always reaches.
-            while (wordsRemote.Count<maxWordsNumber+1 && contador < words.Length) //coge las palabras que estan desordenadas
+            while (candidatas.Count<maxWordsNumber+1 && contador < words.Length) //coge las palabras que estan desordenadas
             {
 
                 //si la palabra nueva no esta contenida en ninguna palabra anterior, hacerlo ya que se tienen que ver su palabra entera
-                if (words[contador].Length <= maxWordLength && checkPalabraenPalabra( words[contador], wordsRemote))
+                if (words[contador].Length <= maxWordLength && checkPalabraenPalabra( words[contador], candidatas))
                 {
-                        wordsRemote.Add(words[contador]);
+                        candidatas.Add(words[contador]);
                 }
 
                 
@@ -253,9 +253,9 @@ public class Crossword : MonoBehaviour
             for (int i = 0; i < maxWordsNumber; i++)
             {
                 //una vez tenga todas las palabras parar
-                if (_words.Count < maxWordsNumber && !_words.ContainsKey(wordsRemote[i].ToUpper()) && !_words.ContainsKey(wordsRemote[i]))
+                if (_words.Count < maxWordsNumber && !_words.ContainsKey(candidatas[i].ToUpper()) && !_words.ContainsKey(candidatas[i]))
                 {
-                    _words.Add(wordsRemote[i].ToUpper(), false);
+                    _words.Add(candidatas[i].ToUpper(), false);
                 }
             }
         }
@@ -335,7 +335,7 @@ public class Crossword : MonoBehaviour
     public bool checkPalabraenPalabra(string newStr, List<string> listaStr)
     {
 
-        bool f = true;
+        bool valida = true;
 
 
         //recorrer la lista
@@ -347,7 +347,7 @@ public class Crossword : MonoBehaviour
                 {
                     if (newStr.ToUpper().Contains(item.ToUpper()))
                     {
-                      f = false;
+                      valida = false;
                     }
                 }
 
@@ -355,13 +355,13 @@ public class Crossword : MonoBehaviour
                 {
                     if (item.ToUpper().Contains(newStr.ToUpper()))
                     {
-                        f = false;
+                        valida = false;
                     }
                 }
             
         }
 
-        return f;
+        return valida;
 
     }
 

@@ -405,21 +405,21 @@ public class MenuPrincipalManager : MonoBehaviour
 	/// </summary>
 	public void UpdateBotonLiga(string ultima, string nueva) {
 		
-		int pos1 = 10;
-		int pos2 = 10;
+		int posNueva = 10;
+		int posAnterior = 10;
 		
 		if (nueva!=null && nueva.Length>0 && !Utils.RESPUESTA_USUARIO_NO_EN_LIGA.Equals(nueva)) {
-			ArrayList list1 = Utils.jsonToArrayList<RegistroRanking>(nueva);
-			pos1 = getPosicionLiga(list1);
+			ArrayList listaNueva = Utils.jsonToArrayList<RegistroRanking>(nueva);
+			posNueva = getPosicionLiga(listaNueva);
 		} else {
-			pos1 = 11;
+			posNueva = 11;
 		}
 		
 		if (ultima!=null && ultima.Length>0 && !Utils.RESPUESTA_USUARIO_NO_EN_LIGA.Equals(ultima)) {
-			ArrayList list2 = Utils.jsonToArrayList<RegistroRanking>(ultima);
-			pos2 = getPosicionLiga(list2);
+			ArrayList listaUltima = Utils.jsonToArrayList<RegistroRanking>(ultima);
+			posAnterior = getPosicionLiga(listaUltima);
 			
-			RegistroRanking obj = list2[0] as RegistroRanking;
+			RegistroRanking obj = listaUltima[0] as RegistroRanking;
 			
 			if (obj.FechaFinLiga != null) {
 				DateTime fechaFinLigaDT = DateTime.Parse(obj.FechaFinLiga);
@@ -431,10 +431,10 @@ public class MenuPrincipalManager : MonoBehaviour
 			}
 			
 		} else {
-			pos2 = 11;
+			posAnterior = 11;
 		}
 		
-		UIMenu.UpdateBotonLiga(pos2, pos1);
+		UIMenu.UpdateBotonLiga(posAnterior, posNueva);
 	}
 	
 	/// <summary>

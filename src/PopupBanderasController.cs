@@ -44,16 +44,16 @@ public class PopupBanderasController : MonoBehaviour {
 		char[] banderitas = menu.usr.Banderas.ToCharArray();
 
 
-		int conteoAux = 0;//ignoro las banderas no desbloqueadas
+		int totalVisibles = 0;//ignoro las banderas no desbloqueadas
 
 		for(int i = 0; i< banderitas.Length ; i++){
 			if(banderitas[i] == '0' || banderitas[i] == '1'){
-				conteoAux++;
+				totalVisibles++;
 			}
 		}
 
 		// Rounded up, so 45 shown flags give 3 pages, the last one partial, and fewer than 20 give 1.
-		int totalPaginas = (conteoAux + 19) / 20;
+		int totalPaginas = (totalVisibles + 19) / 20;
 
 		//valido si se quiere cambiar de pagina antes de 0, o despues de la ultima por slide
 		if(p > totalPaginas - 1 || p < 0)
@@ -69,18 +69,18 @@ public class PopupBanderasController : MonoBehaviour {
 
 		// Starting at -1 gives the first shown flag position 0. Page p takes positions 20p to
 		// 20p+19.
-		int conteoNodesbloqueadas = -1;
+		int posicionVisible = -1;
 		indiceBandera = 0;//voy recorriendo el array de estado para poder ir desbloqueando o no banderas
 		int indiceBanderaElegida = 0;//para ir poniendo de 0 a 19 las banderas seleccionables 
 		for(int i = 0;i<banderitas.Length;i++)
 		{
 			if(banderitas[i]!='2'){
-				conteoNodesbloqueadas++;
+				posicionVisible++;
 			}
 			// indiceBandera always equals i, so a slot's sprite and number come from the flag's
 			// place in the full string, hidden ones counted. For example, "201" puts flags 1 and 2
 			// in slots 0 and 1.
-			if(conteoNodesbloqueadas>=(20*p) && (conteoNodesbloqueadas<(20*(p+1))) && banderitas[i]!='2'){
+			if(posicionVisible>=(20*p) && (posicionVisible<(20*(p+1))) && banderitas[i]!='2'){
 				((SelectorBanderasScript)itemsSB[indiceBanderaElegida]).SetImagenBandera(indiceBandera);
 				((SelectorBanderasScript)itemsSB[indiceBanderaElegida]).numBandera = indiceBandera;
 				((SelectorBanderasScript)itemsSB[indiceBanderaElegida]).setEstadoBandera(System.Convert.ToInt32  (banderitas[indiceBandera].ToString()));

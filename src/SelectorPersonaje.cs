@@ -39,14 +39,14 @@ public class SelectorPersonaje : MonoBehaviour
     public int getPosicionNum(float x)
     {
         // Example with POS_PRIMER_PERSONAJE "0" and SEPARACION 120: x -240 gives index 2.
-        var a = float.Parse(Utils.POS_PRIMER_PERSONAJE);
+        var posicion = float.Parse(Utils.POS_PRIMER_PERSONAJE);
         for (var i = 0; i < Utils.TOTAL_PERSONAJES; i++)
         {
-            if (x.ToString().Equals( a.ToString()))
+            if (x.ToString().Equals( posicion.ToString()))
             {
                 return i;
             }
-            a -= SEPARACION;
+            posicion -= SEPARACION;
         }
         return 0;
     }
@@ -57,28 +57,28 @@ public class SelectorPersonaje : MonoBehaviour
     /// </summary>
     public float getPosicionX(int pos)
     {
-        // Example: 20 Buttons gives a = 5, so pos 3 returns 240 and pos 7 returns -240.
-        var a = this.transform.GetComponentsInChildren<Button>().Length / 2 / 2;
-        var b = 0f;
-        if (pos < a)
+        // Example: 20 Buttons gives medio = 5, so pos 3 returns 240 and pos 7 returns -240.
+        var medio = this.transform.GetComponentsInChildren<Button>().Length / 2 / 2;
+        var desplazamiento = 0f;
+        if (pos < medio)
         {
-            for (var i = a; i > pos; i--)
+            for (var i = medio; i > pos; i--)
             {
-                b += SEPARACION;
+                desplazamiento += SEPARACION;
             }
         }
-        if (pos > a)
+        if (pos > medio)
         {
-            for (var i = a; i < pos; i++)
+            for (var i = medio; i < pos; i++)
             {
-                b -= SEPARACION;
+                desplazamiento -= SEPARACION;
             }
         }
-        if (pos == a)
+        if (pos == medio)
         {
-            b = 0;
+            desplazamiento = 0;
         }
-        return b;
+        return desplazamiento;
     }
 
     /// <summary>

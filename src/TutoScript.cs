@@ -128,45 +128,45 @@ public class TutoScript : MonoBehaviour {
     /// </summary>
     public void BoingLetra(string nums, int npalabra)
     {
-        string[] n = nums.Split(',');
-        for (int i = 0; i < n.Length; i++)
+        string[] indices = nums.Split(',');
+        for (int i = 0; i < indices.Length; i++)
         {
             // An index with no matching tile makes Find return null.
-            iTween.PunchScale(GameObject.Find("Ttile_0_0 (" + n[i] + ")"), hashBoing);
+            iTween.PunchScale(GameObject.Find("Ttile_0_0 (" + indices[i] + ")"), hashBoing);
         }
 
         // Words 1-3 belong to player 1 and colour labels 3, 6 and 4. Any value of 4 or more counts
         // for player 2 and colours label 5.
         if (npalabra < 4)
         {
-            string n2 = "";
-            marcador1 += n.Length;
+            string etiqueta = "";
+            marcador1 += indices.Length;
             if (npalabra == 1)
             {
-                n2 = "3";
+                etiqueta = "3";
                 // The effect is anchored on the shared tile 12, and the number shown (5) is the
                 // word length, not the tile count.
                 EfectoAcertar(GameObject.Find("Ttile_0_0 (12)"), 5);       
             }
             if (npalabra == 2)
             {
-                n2 = "6";
+                etiqueta = "6";
                 EfectoAcertar(GameObject.Find("Ttile_0_0 (12)"), 5);
             }
             if (npalabra == 3)
             {
-                n2 = "4";
+                etiqueta = "4";
                 EfectoAcertar(GameObject.Find("Ttile_0_0 (59)"), 4);
             }
 
-            // n2 stays "" for npalabra values below 1, so this looks up "Tpalabra", not a word
-            // label.
-            GameObject.Find("Tpalabra" + n2).GetComponent<EasyFontTextMesh>().FontColorTop = Color.green;
-            GameObject.Find("Tpalabra" + n2).GetComponent<EasyFontTextMesh>().FontColorBottom = Color.green;
+            // etiqueta stays "" for npalabra values below 1, so this looks up "Tpalabra", not a
+            // word label.
+            GameObject.Find("Tpalabra" + etiqueta).GetComponent<EasyFontTextMesh>().FontColorTop = Color.green;
+            GameObject.Find("Tpalabra" + etiqueta).GetComponent<EasyFontTextMesh>().FontColorBottom = Color.green;
         }
         else
         {
-            marcador2 += n.Length;
+            marcador2 += indices.Length;
             // Player 2's word takes the remote-word colour from Crossword rather than a fixed
             // colour.
             GameObject.Find("Tpalabra5").GetComponent<EasyFontTextMesh>().FontColorTop = GameObject.Find("CrosswordScript").GetComponent<Crossword>().correctColorRemoteWord;
